@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// Empty component with no behaviour beyond UIBehaviour.
+    /// </summary>
+    public class PetCardContent: UIBehaviour
+    {
+        public PetCardContent ()
+        {
+        }
+    }
+}
