@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using mygui2;
-using Message;
-using Game;
 using UnityEngine;
 using System;
 

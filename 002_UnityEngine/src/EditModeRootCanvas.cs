@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 /*
  * 用于在编辑器mode模式下，加载prefab的资源；例如语言文字，图片等资源

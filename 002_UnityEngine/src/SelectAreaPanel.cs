@@ -89,7 +89,7 @@ class SelectAreaPanel : SimplePanel
 			if (wai == null || !wai.CanSelect)
 			{
 				t.interactable = false;
-				tr.gameObject.SetGrayAll();
+				tr.gameObject.SetGrayAll(true);
 			}
 
 			// 仅在初始显示时才从新设置，hide 时不设置。因为 hide 动画期间玩家可能已经选了其它的分区，再设置会导致莫名其妙。

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Message;
-using kl.protocol;
-using Game;
 
 public class ShadowStyle
 {

@@ -6,7 +6,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine

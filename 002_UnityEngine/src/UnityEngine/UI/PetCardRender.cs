@@ -53,7 +53,7 @@ namespace UnityEngine.UI
             _cur_alpha = canvasRenderer.GetAlpha();
             // Raycasts use the full mask only while the animation flag is set; otherwise the card
             // ignores pointer hits.
-            raycastType = m_PlayAnim ? RaycastType.FullMask : RaycastType.NoRaycast;
+            raycastType = m_PlayAnim ? RaycastType.Always : RaycastType.Never;
             UpdateUI(false);
         }
         protected override void OnDisable()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Sprites;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 

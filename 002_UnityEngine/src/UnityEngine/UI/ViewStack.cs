@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.Internal;
 
 namespace UnityEngine.UI
 {

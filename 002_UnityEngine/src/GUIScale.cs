@@ -1,0 +1,15 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class GUIScale
+{
+    public static int Scale(int value) => throw null;
+}
+

@@ -1,0 +1,16 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public class RoomConfig : MonoBehaviour
+{
+    public MyRenderSettings settings;
+    public GameObject activeWhenRender;
+}
+

@@ -1,0 +1,19 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public class Task
+{
+    public Task(bool flag) { }
+    public void Start(IEnumerator fn) { }
+    public void Stop() { }
+    public bool IsRunning { get => default; }
+    public static object Call(IEnumerator fn) => throw null;
+}
+

@@ -1,0 +1,21 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position { get => default; }
+        public Vector2 delta { get => default; }
+        public bool eligibleForClick { get => default; set { } }
+        public Camera pressEventCamera { get => default; }
+    }
+
+}

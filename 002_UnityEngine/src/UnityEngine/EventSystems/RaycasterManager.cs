@@ -1,0 +1,19 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace UnityEngine.EventSystems
+{
+    public static class RaycasterManager
+    {
+        public static void AddRaycaster(BaseRaycaster baseRaycaster) { }
+        public static void RemoveRaycasters(BaseRaycaster baseRaycaster) { }
+    }
+
+}

@@ -1,0 +1,21 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIEventData
+    {
+        public PointerEventData pointerEventData;
+        public DragEventData drag_data;
+        public string str1;
+        public GameObject go1;
+    }
+
+}

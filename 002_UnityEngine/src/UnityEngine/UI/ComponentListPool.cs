@@ -1,0 +1,19 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace UnityEngine.UI
+{
+    public static class ComponentListPool
+    {
+        public static List<Component> Get() => throw null;
+        public static void Release(List<Component> toRelease) { }
+    }
+
+}

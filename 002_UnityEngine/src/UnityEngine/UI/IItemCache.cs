@@ -1,0 +1,19 @@
+// SKELETON: declarations only, to be filled in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace UnityEngine.UI
+{
+    public interface IItemCache
+    {
+        UIState Alloc(List owner, GameObject proto);
+        void Free(List owner, GameObject go);
+    }
+
+}
