@@ -42,15 +42,6 @@ namespace UnityEngine
         public float intensity { get => default; set { } }
     }
 
-    public class Animation : Behaviour
-    {
-        public bool Play() => throw null;
-    }
-
-    public class Animator : Behaviour
-    {
-    }
-
     public class Canvas : Behaviour
     {
         /// <summary>Raised by the frame loop after LateUpdate: the UI rebuilds its dirty layouts and meshes here.</summary>
