@@ -1,9 +1,7 @@
-// SKELETON: declarations only, to be filled in.
+// Stand-in for Unity's UnityEngine.Events: listeners added in code, called in the order added;
+// leaves out persistent (inspector) listeners and the two- to four-argument forms.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
@@ -13,15 +11,30 @@ namespace UnityEngine.Events
 
     public class UnityEvent
     {
-        public void AddListener(UnityAction call) { }
-        public void RemoveListener(UnityAction call) { }
-        public void Invoke() { }
+        private readonly List<UnityAction> _calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { _calls.Add(call); }
+        public void RemoveListener(UnityAction call) { _calls.Remove(call); }
+
+        public void Invoke()
+        {
+            // A copy, so a listener may add or remove listeners while it runs.
+            foreach (var call in _calls.ToArray())
+                call();
+        }
     }
 
     public class UnityEvent<T0>
     {
-        public void AddListener(UnityAction<T0> call) { }
-        public void RemoveListener(UnityAction<T0> call) { }
-    }
+        private readonly List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
 
+        public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (var call in _calls.ToArray())
+                call(arg0);
+        }
+    }
 }

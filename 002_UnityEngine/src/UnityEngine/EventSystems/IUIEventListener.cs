@@ -12,6 +12,7 @@ namespace UnityEngine.EventSystems
 {
     public interface IUIEventListener
     {
+        void HandleEvent(UIBehaviour sender, string type, UIEventData eventData);
     }
 
 }

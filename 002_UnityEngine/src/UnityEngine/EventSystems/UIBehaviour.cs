@@ -1,27 +1,59 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// Base of every UI component: the lifecycle messages as overridable methods, the object's
+    /// UIState, and events broadcast to the nearest listener up the hierarchy.
+    /// </summary>
     public class UIBehaviour : MonoBehaviour
     {
+        private UIState _state;
+
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         protected virtual void OnRectTransformDimensionsChange() { }
-        public virtual bool IsActive() => throw null;
-        protected UIState state { get => default; }
-        protected UIEventData GetUIEventData() => throw null;
-        protected void FireBroadcastEvent(string type, UIEventData data) { }
-    }
 
+        public virtual bool IsActive()
+        {
+            return enabled && gameObject.activeInHierarchy;
+        }
+
+        /// <summary>
+        /// The UIState of this object, added on first use.
+        /// </summary>
+        protected UIState state
+        {
+            get
+            {
+                if (!_state)
+                {
+                    _state = GetComponent<UIState>();
+                    if (!_state)
+                        _state = gameObject.AddComponent<UIState>();
+                }
+                return _state;
+            }
+        }
+
+        protected UIEventData GetUIEventData()
+        {
+            return new UIEventData();
+        }
+
+        /// <summary>
+        /// The nearest IUIEventListener on this object or a parent gets the event; without one it
+        /// is dropped.
+        /// </summary>
+        protected void FireBroadcastEvent(string type, UIEventData data)
+        {
+            var listener = GetComponentInParent<IUIEventListener>();
+            if (listener != null)
+                listener.HandleEvent(this, type, data);
+        }
+    }
 }
