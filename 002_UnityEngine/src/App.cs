@@ -62,6 +62,7 @@ public class App : MonoBehaviour
 		WorldConfig.Load(true);
 
 		Log.LogGameState("App: ui chain");
+		UnityEngine.UI.List.item_cache = new UnityEngine.UI.ListItemCache();
 		UIChain.Init();
 
 		Log.LogGameState("App: channel report");

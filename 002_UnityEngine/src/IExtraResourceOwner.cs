@@ -1,15 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// A component that uses resources its object doesn't reference directly; it adds them to the
+/// list so a copy of the object can keep them alive.
+/// </summary>
 public interface IExtraResourceOwner
 {
     void CollectExtraResources(List<object> list);
 }
-

@@ -1,15 +1,16 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// Holds references for as long as its object lives, so the resources a copy shows with its
+/// original stay loaded.
+/// </summary>
 public class ObjRefBehaviour : MonoBehaviour
 {
-    public void AddRefList(List<object> refs) { }
-}
+    private List<object> _refs = new List<object>();
 
+    public void AddRefList(List<object> refs)
+    {
+        _refs.AddRange(refs);
+    }
+}

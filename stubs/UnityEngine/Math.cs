@@ -155,8 +155,36 @@ namespace UnityEngine
         public static int NameToLayer(string layerName) => throw null;
     }
 
+    /// <summary>Keys in time order; between two keys the value follows the cubic Hermite curve of their tangents, outside them the end value holds.</summary>
+    [Serializable]
     public class AnimationCurve
     {
+        public Keyframe[] keys = new Keyframe[0];
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0;
+            if (time <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+            {
+                Keyframe k0 = keys[i - 1], k1 = keys[i];
+                if (time > k1.time) continue;
+                float dt = k1.time - k0.time, s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
+                return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * dt * k0.outTangent
+                    + (3 * s2 - 2 * s3) * k1.value + (s3 - s2) * dt * k1.inTangent;
+            }
+            return keys[keys.Length - 1].value;
+        }
+    }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value, float inTangent = 0, float outTangent = 0)
+        {
+            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+        }
     }
 
 }

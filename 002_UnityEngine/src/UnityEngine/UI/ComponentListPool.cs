@@ -1,19 +1,23 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Reused lists for component lookups; a released list is cleared.
+    /// </summary>
     public static class ComponentListPool
     {
-        public static List<Component> Get() => throw null;
-        public static void Release(List<Component> toRelease) { }
-    }
+        private static readonly Stack<List<Component>> s_Pool = new Stack<List<Component>>();
 
+        public static List<Component> Get()
+        {
+            return s_Pool.Count > 0 ? s_Pool.Pop() : new List<Component>();
+        }
+
+        public static void Release(List<Component> toRelease)
+        {
+            toRelease.Clear();
+            s_Pool.Push(toRelease);
+        }
+    }
 }

@@ -1,19 +1,12 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Where a List gets its items from and gives them back to: Alloc returns an inactive copy of
+    /// proto with a UIState; Free takes the item out of the list at once.
+    /// </summary>
     public interface IItemCache
     {
         UIState Alloc(List owner, GameObject proto);
         void Free(List owner, GameObject go);
     }
-
 }

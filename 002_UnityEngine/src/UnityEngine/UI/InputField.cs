@@ -1,19 +1,30 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Holds the entered text; onValueChange is raised when it changes. Keyboard entry is left out.
+    /// </summary>
     public class InputField : Selectable
     {
-        public string text { get => default; set { } }
-        public UnityEvent<string> onValueChange { get => default; }
-    }
+        [SerializeField]
+        private string m_Text = string.Empty;
 
+        private UnityEvent<string> m_OnValueChange = new UnityEvent<string>();
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                value = value ?? string.Empty;
+                if (m_Text == value)
+                    return;
+                m_Text = value;
+                m_OnValueChange.Invoke(value);
+            }
+        }
+
+        public UnityEvent<string> onValueChange { get { return m_OnValueChange; } }
+    }
 }

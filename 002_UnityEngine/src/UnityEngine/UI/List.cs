@@ -1278,6 +1278,7 @@ namespace UnityEngine.UI
 		foreach (var data in list)
 		{
 			var go = AddItem();
+			go.GetComponent<UIState>().data = data;
 			UpdateUIHandler (go, data);
 		}
 

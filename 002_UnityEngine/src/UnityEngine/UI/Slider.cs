@@ -1,21 +1,36 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A value kept within minValue..maxValue; onValueChanged is raised when it changes.
+    /// </summary>
     public class Slider : Selectable
     {
-        public float value { get => default; set { } }
-        public float minValue { get => default; }
-        public float maxValue { get => default; }
-        public UnityEvent<float> onValueChanged { get => default; }
-    }
+        [SerializeField]
+        private float m_MinValue = 0;
+        [SerializeField]
+        private float m_MaxValue = 1;
+        [SerializeField]
+        private float m_Value;
 
+        private UnityEvent<float> m_OnValueChanged = new UnityEvent<float>();
+
+        public float value
+        {
+            get { return Mathf.Clamp(m_Value, m_MinValue, m_MaxValue); }
+            set
+            {
+                var v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                if (v == this.value)
+                    return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
+
+        public float minValue { get { return m_MinValue; } }
+        public float maxValue { get { return m_MaxValue; } }
+        public UnityEvent<float> onValueChanged { get { return m_OnValueChanged; } }
+    }
 }

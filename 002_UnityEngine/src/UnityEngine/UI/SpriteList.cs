@@ -1,18 +1,26 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
-    public class SpriteList
+    /// <summary>
+    /// A group of sprites shown together; alpha fades all of them (every CanvasRenderer at or
+    /// below this object).
+    /// </summary>
+    public class SpriteList : MonoBehaviour
     {
-        public float alpha { get => default; set { } }
-    }
+        private float _alpha = 1;
 
+        public float alpha
+        {
+            get { return _alpha; }
+            set
+            {
+                _alpha = value;
+                var renderers = new List<CanvasRenderer>();
+                GetComponentsInChildren(renderers);
+                foreach (var r in renderers)
+                    r.SetAlpha(value);
+            }
+        }
+    }
 }
