@@ -1,17 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// Gets the start of a drag, once the pointer moved past the event system's drag threshold.
+    /// </summary>
     public interface IBeginDragHandler
     {
+        void OnBeginDrag(PointerEventData eventData);
     }
-
 }

@@ -1,17 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// Gets the press on this object or below it, from the input module.
+    /// </summary>
     public interface IPointerDownHandler
     {
+        void OnPointerDown(PointerEventData eventData);
     }
-
 }

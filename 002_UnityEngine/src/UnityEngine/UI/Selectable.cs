@@ -1,23 +1,41 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Base of the controls the player presses. A control that is not interactable takes no
+    /// clicks; transitions are not drawn here, only kept.
+    /// </summary>
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get => default; set { } }
-        public Selectable.Transition transition { get => default; set { } }
+        [SerializeField]
+        private bool m_Interactable = true;
+        [SerializeField]
+        private Transition m_Transition;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public Selectable.Transition transition
+        {
+            get { return m_Transition; }
+            set { m_Transition = value; }
+        }
+
+        /// <summary>
+        /// Active, enabled and interactable.
+        /// </summary>
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable && IsActive();
+        }
+
         public enum Transition
         {
             None = 0,
         }
     }
-
 }
