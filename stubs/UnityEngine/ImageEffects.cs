@@ -1,9 +1,6 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stand-in for Unity's Standard Assets image effects: plain holders of the settings set on them;
+// leaves out the shaders and every rendering pass (nothing is drawn).
 using UnityEngine;
-using UnityEngine.Events;
 
 public class BloomAndLensFlares : MonoBehaviour
 {
