@@ -1,14 +1,12 @@
-// SKELETON: declarations only, to be filled in.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// The effect camera's settings as CameraEffect reads them from a JSON text asset. A section left
+/// out of the JSON stays null and its effect is not added.
+/// </summary>
+[Serializable]
 public class CamEffect
 {
     public CamEffect.BloomConfig bloom;
@@ -19,6 +17,8 @@ public class CamEffect
     public Quaternion rotation;
     public float near;
     public float far;
+
+    [Serializable]
     public class BloomConfig
     {
         public BloomScreenBlendMode screenBlendMode;
@@ -29,6 +29,8 @@ public class CamEffect
         public float sepBlurSpread;
         public int bloomBlurIterations;
     }
+
+    [Serializable]
     public class DofConfig
     {
         public bool visualizeFocus;
@@ -40,6 +42,8 @@ public class CamEffect
         public float maxBlurSize;
         public float foregroundOverlap;
     }
+
+    [Serializable]
     public class BloomOptimizedConfig
     {
         public float threshold;
@@ -49,6 +53,8 @@ public class CamEffect
         public BloomOptimized.BlurType blurType;
         public string fastBloomShader;
     }
+
+    [Serializable]
     public class ColorCorrectCurveConfig
     {
         public AnimationCurve redChannel;

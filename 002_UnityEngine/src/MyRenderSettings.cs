@@ -1,15 +1,11 @@
-// SKELETON: declarations only, to be filled in.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// The render settings a room puts in force while its camera renders.
+/// </summary>
+[Serializable]
 public class MyRenderSettings
 {
     public Color ambientLight;
 }
-

@@ -1,20 +1,33 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
-    public abstract class BaseVertexEffect : UIBehaviour
+    /// <summary>
+    /// Base of the components that change the vertices of the Graphic beside them. Turning one on
+    /// or off rebuilds the graphic's mesh.
+    /// </summary>
+    public abstract class BaseVertexEffect : UIBehaviour, IVertexModifier
     {
         public abstract int order { get; }
         public abstract void ModifyVertices(VertexBuff verts);
-        protected void SetGraphicVerticesDirty() { }
-    }
 
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            SetGraphicVerticesDirty();
+        }
+
+        protected override void OnDisable()
+        {
+            SetGraphicVerticesDirty();
+            base.OnDisable();
+        }
+
+        protected void SetGraphicVerticesDirty()
+        {
+            var graphic = GetComponent<Graphic>();
+            if (graphic != null)
+                graphic.SetVerticesDirty();
+        }
+    }
 }

@@ -1,18 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A texture loaded on demand; res_id names the resource, so two handles of one picture match.
+    /// </summary>
     public interface IDynTexture
     {
         string res_id { get; }
     }
-
 }

@@ -1,19 +1,13 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A component that writes its settings into a table and reads them back.
+    /// </summary>
     public interface IPropertiesOwner
     {
         void SaveProperties(Dictionary<string, object> ht);
         void LoadProperties(Dictionary<string, object> ht);
     }
-
 }

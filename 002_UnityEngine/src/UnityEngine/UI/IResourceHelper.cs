@@ -1,15 +1,12 @@
-// SKELETON: declarations only, to be filled in.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// The editor's side of EditModeRootCanvas: where resources live, and how they are saved and
+    /// loaded.
+    /// </summary>
     public interface IResourceHelper
     {
         string GetResUrl();
@@ -17,5 +14,4 @@ namespace UnityEngine.UI
         Object LoadResource(string path, string langPath, Type type);
         Font LoadFont(string id);
     }
-
 }

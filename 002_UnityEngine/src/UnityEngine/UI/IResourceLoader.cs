@@ -1,17 +1,9 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Hands resources to IResourceOwner components; EditModeRootCanvas is the one loader.
+    /// </summary>
     public interface IResourceLoader
     {
     }
-
 }

@@ -1,18 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A component that takes its resources (texts, pictures, fonts) from a loader.
+    /// </summary>
     public interface IResourceOwner
     {
         void LoadResource(IResourceLoader loader);
     }
-
 }

@@ -1,18 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Passed to Graphic.ClearResource; IsDoClear asks the graphic to let go of loaded resources.
+    /// </summary>
     public interface IResourceSaver
     {
         bool IsDoClear { get; }
     }
-
 }

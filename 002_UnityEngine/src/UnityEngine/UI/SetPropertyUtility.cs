@@ -1,18 +1,16 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
     public static class SetPropertyUtility
     {
-        public static bool SetColor(ref Color currentValue, Color newValue) => throw null;
+        /// <summary>
+        /// Stores newValue and tells whether it differs from the old value.
+        /// </summary>
+        public static bool SetColor(ref Color currentValue, Color newValue)
+        {
+            if (currentValue.Equals(newValue))
+                return false;
+            currentValue = newValue;
+            return true;
+        }
     }
-
 }

@@ -1,19 +1,41 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A label. The stand-in has no glyph metrics, so no glyph quads are built.
+    /// </summary>
     public class Text : Graphic
     {
-        public string text { get => default; set { } }
-        public Font font { get => default; set { } }
-    }
+        [SerializeField]
+        private string m_Text = "";
+        [SerializeField]
+        private Font m_Font;
 
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                if (m_Text == value)
+                    return;
+                m_Text = value;
+                SetVerticesDirty();
+            }
+        }
+
+        public Font font
+        {
+            get { return m_Font; }
+            set
+            {
+                if (m_Font == value)
+                    return;
+                m_Font = value;
+                SetVerticesDirty();
+            }
+        }
+
+        protected override void OnFillVBO(VertexBuff vbo)
+        {
+        }
+    }
 }
