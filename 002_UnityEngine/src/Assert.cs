@@ -1,16 +1,18 @@
-// SKELETON: declarations only, to be filled in.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// The game's checks: a failed one throws with its message.
+/// </summary>
 public static class Assert
 {
-    public static void AssertObj(object obj, string msg) { }
-    public static void AssertTrue(bool cond, string msg) { }
-}
+    public static void AssertObj(object obj, string msg)
+    {
+        AssertTrue(obj != null, msg);
+    }
 
+    public static void AssertTrue(bool cond, string msg)
+    {
+        if (!cond)
+            throw new Exception("assert failed: " + msg);
+    }
+}

@@ -1,21 +1,28 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
+/// <summary>
+/// The settings of this build; another build (channel, language, platform) writes other values here.
+/// </summary>
 public static class BuilderConfig
 {
-    public static bool IsWorld { get => default; }
-    public static string lang_id { get => default; }
-    public static string os_name { get => default; }
-    public static string ly_name { get => default; }
-    public static int preview_version { get => default; }
-    public static string GetVersionAndLianYun() => throw null;
-    public static string GetFnameWithLang(string name) => throw null;
-}
+    public static bool IsWorld = false;
+    public static string lang_id = "cn";
+    public static string os_name = "android";
+    public static string ly_name = "kl";
+    public static int preview_version = 0;
+    static string version = "1.0.0.0";
 
+    /// <summary>
+    /// Version and channel, e.g. "1.0.0.0_kl", as the channel report sends it.
+    /// </summary>
+    public static string GetVersionAndLianYun()
+    {
+        return version + "_" + ly_name;
+    }
+
+    /// <summary>
+    /// name for cn, otherwise name + "--l" + lang_id ("local_lang--len").
+    /// </summary>
+    public static string GetFnameWithLang(string name)
+    {
+        return lang_id == "cn" ? name : name + "--l" + lang_id;
+    }
+}

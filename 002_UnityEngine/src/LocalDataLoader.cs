@@ -54,7 +54,7 @@ public static class LocalDataLoader
             }
             catch (Exception)
             {
-                Log.LogError("LocalDataLoader load failed: ", relPath);
+                Log.LogError("LocalDataLoader load failed: {0}", relPath);
                 throw;
             }
         }

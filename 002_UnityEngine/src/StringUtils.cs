@@ -1,16 +1,22 @@
-// SKELETON: declarations only, to be filled in.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class StringUtils
 {
-    public static string[] ParseStringArr(string text, char sep) => throw null;
-    public static string FormatArray(object[] arr) => throw null;
-}
+    /// <summary>
+    /// Splits a list such as "en, fr" into its trimmed, non-empty items; null or empty text gives null.
+    /// </summary>
+    public static string[] ParseStringArr(string text, char sep)
+    {
+        if (string.IsNullOrEmpty(text))
+            return null;
+        return text.Split(sep, StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
+    }
 
+    /// <summary>
+    /// "[a, b, c]", for logs.
+    /// </summary>
+    public static string FormatArray(object[] arr)
+    {
+        return "[" + string.Join(", ", arr) + "]";
+    }
+}
