@@ -1,15 +1,12 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// IMGUI sizes are designed for a screen 720 pixels high and scale with the screen's height.
+/// </summary>
 public static class GUIScale
 {
-    public static int Scale(int value) => throw null;
+	public static int Scale(int value)
+	{
+		return (int)(value * Screen.height / 720f + 0.5f);
+	}
 }
-

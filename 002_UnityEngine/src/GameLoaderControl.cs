@@ -1,14 +1,6 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
+/// <summary>
+/// The game loader's control, held by MM; no code here calls on it yet.
+/// </summary>
 public class GameLoaderControl
 {
 }
-

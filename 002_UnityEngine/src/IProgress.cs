@@ -1,16 +1,8 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
+/// <summary>
+/// Something that loads: how much is done of how much.
+/// </summary>
 public interface IProgress
 {
-    long GetLoaded();
-    long GetTotal();
+	long GetLoaded();
+	long GetTotal();
 }
-

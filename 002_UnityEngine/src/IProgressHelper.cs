@@ -1,15 +1,17 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class IProgressHelper
 {
-    public static float GetRate(IProgress prog) => throw null;
+	/// <summary>
+	/// Loaded over total, within 0..1; 0 while the total is unknown (0 or less).
+	/// </summary>
+	public static float GetRate(IProgress prog)
+	{
+		long total = prog.GetTotal();
+		if (total <= 0)
+		{
+			return 0f;
+		}
+		return Mathf.Clamp01((float)prog.GetLoaded() / total);
+	}
 }
-

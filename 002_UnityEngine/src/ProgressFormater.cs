@@ -1,12 +1,4 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
+/// <summary>
+/// Text for a progress, e.g. "3/10"; the loading screen puts it after its tip.
+/// </summary>
 public delegate string ProgressFormater(long loaded, long total);
-

@@ -1,16 +1,39 @@
-// SKELETON: declarations only, to be filled in.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class SimpleUtils
 {
-    public static T CreateFromResource<T>(string path, bool flag) where T : Component => throw null;
-    public static IEnumerator PlayAnim(Animation anim, string name, bool flag) => throw null;
-}
+	/// <summary>
+	/// Clones the prefab at a Resources path into the scene, active or not, and returns its T;
+	/// a missing prefab is logged and gives null.
+	/// </summary>
+	public static T CreateFromResource<T>(string path, bool active) where T : Component
+	{
+		var prefab = Resources.Load(path) as GameObject;
+		if (prefab == null)
+		{
+			Log.LogError("CreateFromResource, no prefab:{0}", path);
+			return null;
+		}
+		var go = Object.Instantiate(prefab);
+		go.SetActive(active);
+		return go.GetComponent<T>();
+	}
 
+	/// <summary>
+	/// Plays the named clip and, unless no_wait, ends when it has finished; without an Animation
+	/// it ends at once.
+	/// </summary>
+	public static IEnumerator PlayAnim(Animation anim, string name, bool no_wait)
+	{
+		if (anim == null)
+		{
+			yield break;
+		}
+		anim.Play(name);
+		while (!no_wait && anim.isPlaying)
+		{
+			yield return null;
+		}
+	}
+}

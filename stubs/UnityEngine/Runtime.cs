@@ -40,6 +40,7 @@ namespace UnityEngine
 
     public class Debug
     {
+        public static void LogWarning(object message) { }
     }
 
 }

@@ -1,17 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// The mouse form of the pointer module; with it first on the event system's object, it is
+    /// the one that runs.
+    /// </summary>
     public class StandaloneInputModule : PointerInputModule
     {
     }
-
 }

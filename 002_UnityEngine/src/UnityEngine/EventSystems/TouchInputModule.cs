@@ -1,17 +1,9 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// The touch form of the pointer module; the stand-in's pointer is the first touch.
+    /// </summary>
     public class TouchInputModule : PointerInputModule
     {
     }
-
 }

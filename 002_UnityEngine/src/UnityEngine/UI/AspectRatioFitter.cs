@@ -1,18 +1,19 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Keeps the width-to-height ratio a layout asks for; nothing here resizes by it.
+    /// </summary>
     public class AspectRatioFitter : UIBehaviour
     {
-        public float aspectRatio { get => default; set { } }
-    }
+        [SerializeField]
+        private float m_AspectRatio = 1f;
 
+        public float aspectRatio
+        {
+            get { return m_AspectRatio; }
+            set { m_AspectRatio = value; }
+        }
+    }
 }

@@ -1,17 +1,11 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Part of every panel canvas; the canvas keeps the screen's pixel size, so nothing is scaled.
+    /// </summary>
     public class CanvasScaler : UIBehaviour
     {
     }
-
 }

@@ -1,17 +1,12 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// A graphic that draws nothing; it only catches raycasts (UIChain gives one to modal panels).
+    /// </summary>
     public class EmptyImage : Graphic
     {
+        protected override void OnFillVBO(VertexBuff vbo)
+        {
+        }
     }
-
 }
