@@ -8,7 +8,7 @@ namespace UnityEngine.UI
     /// is on leaves it on, and turning one on turns the others off. It belongs to its group
     /// while enabled.
     /// </summary>
-    public class Toggle : Selectable // TODO IPointerClickHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
         [SerializeField]
         private bool m_IsOn;
@@ -70,7 +70,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!(interactable && IsActive()))
+            if (!IsInteractable())
                 return;
             if (m_IsOn && m_Group && !m_Group.allowMultiSelect)
                 return;
