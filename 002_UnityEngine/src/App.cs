@@ -66,6 +66,15 @@ public class App : MonoBehaviour
 
 		Log.LogGameState("App: channel report");
 		LianYunReport.Init();
+
+		// The loading screen's Live2D room takes its scene from this object, which the scene
+		// would hold.
+		Log.LogGameState("App: loading things");
+		var things = Instantiate(Resources.Load("LoadingThings") as GameObject);
+		things.name = "LoadingThings";
+
+		Log.LogGameState("App: big loading");
+		MM.big_loading.ShowBigLoading(LocalLang.GetLang("loading_start"));
 	}
 
 	void Update()
