@@ -91,9 +91,11 @@ namespace UnityEngine.UI
             _move_anim = playAnim;
         }
 
+        /// <summary>
+        /// Jumps at once; a move under way carries on.
+        /// </summary>
         public void MoveToTargetNow(GameObject target, bool alignCenter, bool playAnim)
         {
-            StopMoveTo();
             m_Content.anchoredPosition += GetMoveOffset(GetBounds(target.transform as RectTransform), alignCenter);
         }
 
