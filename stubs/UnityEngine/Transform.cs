@@ -16,15 +16,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => default; set { } }
         public Vector3 localEulerAngles { get => default; set { } }
         public Vector3 localScale { get => default; set { } }
-        public Transform parent { get => default; set { } }
         public Matrix4x4 worldToLocalMatrix { get => default; }
-        public int childCount { get => default; }
-        public void SetParent(Transform parent, bool worldPositionStays) { }
-        public Transform Find(string name) => throw null;
-        public Transform GetChild(int index) => throw null;
-        public int GetSiblingIndex() => throw null;
-        public void SetSiblingIndex(int index) { }
-        public void SetAsFirstSibling() { }
         public void LookAt(Transform target) { }
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { }
         public void Translate(float x, float y, float z, Space relativeTo) { }
