@@ -130,7 +130,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopRoutines(MonoBehaviour owner)
+        internal static void StopRoutines(Behaviour owner)
         {
             foreach (var co in s_Routines) if (ReferenceEquals(co.m_Owner, owner)) co.m_Done = true;
         }
