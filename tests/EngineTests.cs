@@ -131,7 +131,7 @@ public class EngineTests
 		var p = copy.GetComponent<Probe>();
 		Assert.Equal("p(Clone)", copy.name);
 		Assert.Equal(5, copy.layer);
-		Assert.IsType<RectTransform>(copy.transform);
+		Assert.Equal(new Vector2(10, 20), ((RectTransform)copy.transform).sizeDelta);
 		Assert.Equal(3, p.count);
 		Assert.Equal(new[] { 1, 2 }, p.Values);
 		Assert.NotSame(src.Values, p.Values);
