@@ -72,19 +72,6 @@ namespace UnityEngine
         }
     }
 
-    // The hierarchy half: the object model's own file declares these.
-    public partial class Transform
-    {
-        public Transform parent { get => default; set { } }
-        public int childCount { get => default; }
-        public void SetParent(Transform parent, bool worldPositionStays) { }
-        public Transform Find(string name) => throw null;
-        public Transform GetChild(int index) => throw null;
-        public int GetSiblingIndex() => throw null;
-        public void SetSiblingIndex(int index) { }
-        public void SetAsFirstSibling() { }
-    }
-
     /// <summary>
     /// The rect is (parent size * (anchorMax - anchorMin) + sizeDelta), placed so the pivot sits at
     /// anchoredPosition from the anchor reference point (the anchors' span at the pivot's fraction).
