@@ -1,0 +1,160 @@
+namespace Tests;
+
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Assert = Xunit.Assert;
+
+// J19, J20: List, static and dynamic, in a 100x200 scroll view of 100x50 items with toggles.
+public class ListTests
+{
+	internal static RectTransform Rt(string name, Transform parent, float w, float h)
+	{
+		var rt = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
+		if (parent != null)
+			rt.SetParent(parent, false);
+		rt.sizeDelta = new Vector2(w, h);
+		return rt;
+	}
+
+	static List MakeList(bool dynamic, out ScrollRect sr)
+	{
+		Host.Reset();
+		List.item_cache = new ListItemCache(); // as App does at launch
+		List.enable_fly_anim = false;
+		var view = Rt("view", null, 100, 200);
+		sr = view.gameObject.AddComponent<ScrollRect>();
+		var content = Rt("content", view, 0, 0);
+		content.anchorMin = new Vector2(0, 1);
+		content.anchorMax = Vector2.one;
+		content.pivot = new Vector2(0, 1);
+		var layout = content.gameObject.AddComponent<DampVerticalLayoutGroup>();
+		layout.elasticity = 0;
+		layout.useContentSize = UseContentSize.Height;
+		var group = content.gameObject.AddComponent<ToggleGroup>();
+		var item = Rt("item", content, 100, 50);
+		item.gameObject.AddComponent<UIState>();
+		item.gameObject.AddComponent<Toggle>().group = group;
+		var list = content.gameObject.AddComponent<List>();
+		list.isDynamic = dynamic;
+		sr.content = content;
+		return list;
+	}
+
+	static void Click(GameObject go) => go.GetComponent<Toggle>().OnPointerClick(new PointerEventData());
+
+	[Fact]
+	public void StaticListItemsSelectionAndMoves()
+	{
+		var list = MakeList(false, out var sr);
+		var painted = new List<string>();
+		list.UpdateItems(new List<string> { "a", "b", "c", "d", "e", "f", "g", "h" }, (go, s) => painted.Add(s));
+		Assert.Equal(8, list.ItemCount);
+		Assert.Equal("abcdefgh", string.Concat(painted));
+		Assert.Same(list.GetItem(2), list.FindItemByData("c"));
+
+		list.SelectItemByData("c");
+		Click(list.GetItem(3));
+		Assert.Equal(new object[] { "d" }, list.GetSelectedDataList());
+		Assert.False(list.GetItem(2).GetComponent<Toggle>().isOn);
+
+		list.RemoveItem(0);
+		painted.Clear();
+		list.RepaintItems();
+		Assert.Equal("bcdefgh", string.Concat(painted));
+
+		Host.Step();
+		Assert.Equal(350f, sr.content.rect.height);
+		list.MoveToLast(false);
+		Host.Steps(2);
+		Assert.Equal(150f, sr.content.anchoredPosition.y, 2);
+		list.MoveToItem("c", false, true);
+		Host.Step();
+		Assert.InRange(sr.content.anchoredPosition.y, 51f, 149f); // on its way
+		Host.Steps(90);
+		Assert.Equal(50f, sr.content.anchoredPosition.y, 1);
+
+		list.RemoveAllItems();
+		Assert.Equal(0, list.ItemCount);
+	}
+
+	[Fact]
+	public void FlyAnimationSlidesACopyOutAndTheListIn()
+	{
+		var list = MakeList(false, out var sr);
+		list.UpdateItems(new List<string> { "a" }, (go, s) => { });
+		Host.Step();
+		List.enable_fly_anim = true;
+		list.UpdateItems(new List<string> { "x" }, (go, s) => { }, 1);
+		List.enable_fly_anim = false;
+		var view = sr.transform;
+		Assert.Equal(2, view.childCount);
+		Host.Steps(27); // 0.45 s: the copy is gone, the new item is half way in
+		Assert.Equal(1, view.childCount);
+		Assert.InRange(list.GetItem(0).GetComponent<RectTransform>().anchoredPosition.x, 60f, 140f);
+		Host.Steps(20);
+		Assert.Equal(50f, list.GetItem(0).GetComponent<RectTransform>().anchoredPosition.x, 1);
+	}
+
+	[Fact]
+	public void DynamicListMakesOnlyVisibleItemsAndReusesThem()
+	{
+		var list = MakeList(true, out var sr);
+		list.UpdateItems(Enumerable.Range(0, 100).ToList(), (go, i) => { });
+		var content = sr.content;
+		Assert.Equal(5, content.childCount); // template and 4 items
+		Assert.Equal(4800, list.layoutGroup.padding.bottom);
+		Assert.Equal(5000f, content.rect.height);
+		Assert.True(list.IsDataVisible(3, 0));
+
+		var first = list.FindItemByData(0);
+		var second = list.FindItemByData(1);
+		content.anchoredPosition = new Vector2(0, 60);
+		Host.Step();
+		Assert.Null(list.FindItemByData(0));
+		Assert.Same(second, list.FindItemByData(1));
+		Assert.Equal(50, list.layoutGroup.padding.top);
+		Assert.Equal(60f, content.anchoredPosition.y, 1);
+		content.anchoredPosition = new Vector2(0, 110);
+		Host.Step();
+		// The object made for entry 0 was freed, then handed out again for a later entry.
+		Assert.Same(content, first.transform.parent);
+		Assert.Same(first, list.FindItemByData(first.GetComponent<UIState>().data));
+		Assert.True((int)first.GetComponent<UIState>().data > 4);
+
+		content.anchoredPosition = new Vector2(0, 3000);
+		Host.Step();
+		Assert.NotNull(list.FindItemByData(60));
+		Assert.Equal(3000, list.layoutGroup.padding.top);
+		Assert.True(content.childCount <= 6);
+	}
+
+	[Fact]
+	public void DynamicListKeepsSelectionOffScreenAndMovesToUnmadeItems()
+	{
+		var list = MakeList(true, out var sr);
+		list.UpdateItems(Enumerable.Range(0, 100).ToList(), (go, i) => { });
+		list.SelectItemByData(1);
+		sr.content.anchoredPosition = new Vector2(0, 3000);
+		Host.Step();
+		Assert.Null(list.FindItemByData(1));
+		Assert.Equal(1, list.GetFirstSelectedData());
+
+		list.MoveToItem(98, true, false);
+		Host.Steps(3);
+		Assert.True(list.IsDataVisible(98, 0));
+		list.MoveToItem(1, false, false);
+		Host.Steps(3);
+		Assert.True(list.IsDataVisible(1, 0));
+		Assert.True(list.FindItemByData(1).GetComponent<Toggle>().isOn);
+
+		list.AppendItem(100);
+		list.RemoveItem((object)1);
+		Assert.Equal(100, list.GetInnerDataList().Count);
+		Assert.DoesNotContain(1, list.GetInnerDataList());
+		Assert.Null(list.GetFirstSelectedData()); // the selected entry went with its data
+	}
+}
