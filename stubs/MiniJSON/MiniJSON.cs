@@ -37,7 +37,7 @@ public class MiniJSON
                 return e.GetString();
             case JsonValueKind.Number:
                 int i;
-                return e.TryGetInt32(out i) ? i : e.GetDouble();
+                return e.TryGetInt32(out i) ? (object)i : e.GetDouble();
             case JsonValueKind.True:
                 return true;
             case JsonValueKind.False:
