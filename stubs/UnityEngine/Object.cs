@@ -178,7 +178,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// Runs the routine to its first yield now, then after Update each frame: null waits a frame,
-        /// WaitForSeconds waits that long, an IEnumerator runs nested, a Coroutine is waited for.
+        /// WaitForSeconds waits that long, an IEnumerator runs nested, a Coroutine is waited for; anything
+        /// else waits a frame. Stopped when the object is deactivated or destroyed.
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -318,22 +319,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message (OnRectTransformDimensionsChange, ...) to the active and enabled behaviours.</summary>
-        internal void Notify(string message)
-        {
-            foreach (var c in m_Components.ToArray())
-            {
-                if (c is Behaviour b && b.m_EnabledSent) Messages.Call(b, message);
-            }
-        }
-
         public string tag { get => m_Tag; set => m_Tag = value; }
         public Transform transform { get => m_Transform; }
         public int layer { get => m_Layer; set => m_Layer = value; }
         public bool activeSelf { get => m_ActiveSelf; }
+        /// <summary>False for prefab templates, as for Unity's prefab assets.</summary>
         public bool activeInHierarchy
         {
-            get => m_ActiveSelf && (m_Transform.m_Parent is null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
+            get => m_ActiveSelf && (m_Transform.m_Parent is null ? m_InScene : m_Transform.m_Parent.m_GameObject.activeInHierarchy);
         }
 
         /// <summary>OnEnable/OnDisable down the tree, Awake on first activation.</summary>

@@ -166,8 +166,8 @@ namespace UnityEngine
         /// <summary>The next OnGUI pass: a GUI.Button whose rect holds the position returns true.</summary>
         public static void ClickGUI(Vector2 position) => s_Click = position;
 
-        /// <summary>What the last OnGUI pass drew: GUI.BeginFrame clears it, GUI.Label/Button append.</summary>
-        public static List<GUI.Record> Drawn { get; } = new List<GUI.Record>();
+        /// <summary>What the last OnGUI pass drew.</summary>
+        public static List<GUI.Record> Drawn { get => GUI.drawn; }
         /// <summary>Every Debug.Log* line since the last Reset.</summary>
         public static List<string> Logs { get; } = new List<string>();
         /// <summary>Every Application.OpenURL since the last Reset.</summary>
@@ -195,7 +195,7 @@ namespace UnityEngine
             Input.s_NextHeld = Input.s_NextDown = Input.s_NextUp = false;
             Input.BeginFrame();
             SetScreenSize(1280, 720);
-            Drawn.Clear();
+            GUI.drawn.Clear();
             Logs.Clear();
             OpenedURLs.Clear();
             QuitRequested = false;
