@@ -62,14 +62,6 @@ namespace UnityEngine
             var v = new Vector3(x, y, z);
             position = position + (relativeTo == Space.Self ? rotation * v : v);
         }
-
-        /// <summary>Instantiate gives the copy the original's local placement (and shape).</summary>
-        internal virtual void CopyFrom(Transform src)
-        {
-            m_LocalPosition = src.m_LocalPosition;
-            m_LocalRotation = src.m_LocalRotation;
-            m_LocalScale = src.m_LocalScale;
-        }
     }
 
     // The hierarchy half: the object model's own file declares these.
@@ -258,19 +250,6 @@ namespace UnityEngine
             {
                 if (GetChild(i) is RectTransform c && c.GetComponent<Canvas>() == null)
                     c.SizeChanged(Vector2.Scale(delta, c.m_AnchorMax - c.m_AnchorMin));
-            }
-        }
-
-        internal override void CopyFrom(Transform src)
-        {
-            base.CopyFrom(src);
-            if (src is RectTransform r)
-            {
-                m_AnchorMin = r.m_AnchorMin;
-                m_AnchorMax = r.m_AnchorMax;
-                m_AnchoredPosition = r.m_AnchoredPosition;
-                m_SizeDelta = r.m_SizeDelta;
-                m_Pivot = r.m_Pivot;
             }
         }
     }
