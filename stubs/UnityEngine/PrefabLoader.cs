@@ -69,10 +69,17 @@ namespace UnityEngine
         static Type FindType(string name)
         {
             if (s_Types.TryGetValue(name, out var found)) return found;
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            // The game's assembly may not be loaded yet: then the references of the loaded ones are.
+            for (int pass = 0; pass < 2; pass++)
             {
-                found = asm.GetType(name);
-                if (found != null) return s_Types[name] = found;
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    found = asm.GetType(name);
+                    if (found != null) return s_Types[name] = found;
+                    if (pass == 0) continue;
+                    foreach (var r in asm.GetReferencedAssemblies()) found ??= Assembly.Load(r).GetType(name);
+                    if (found != null) return s_Types[name] = found;
+                }
             }
             throw new FormatException("prefab: no type " + name);
         }
