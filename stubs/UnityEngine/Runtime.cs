@@ -142,8 +142,10 @@ namespace UnityEngine
 
         public static void SetScreenSize(int width, int height)
         {
+            var delta = new Vector2(width - Screen.s_Width, height - Screen.s_Height);
             Screen.s_Width = width;
             Screen.s_Height = height;
+            Canvas.ScreenResized(delta);
         }
 
         /// <summary>Pointer edges take effect in the next frame's Update (Input.GetMouseButtonDown/Up).</summary>

@@ -232,7 +232,7 @@ namespace UnityEngine
         {
             if (delta == Vector2.zero)
                 return;
-            SendMessage("OnRectTransformDimensionsChange", SendMessageOptions.DontRequireReceiver);
+            gameObject.Notify("OnRectTransformDimensionsChange");
             for (int i = 0; i < childCount; i++)
             {
                 if (GetChild(i) is RectTransform c && c.GetComponent<Canvas>() == null)
