@@ -232,7 +232,7 @@ namespace UnityEngine
         {
             if (delta == Vector2.zero)
                 return;
-            gameObject.Notify("OnRectTransformDimensionsChange");
+            SendMessage("OnRectTransformDimensionsChange", SendMessageOptions.DontRequireReceiver);
             for (int i = 0; i < childCount; i++)
             {
                 if (GetChild(i) is RectTransform c && c.GetComponent<Canvas>() == null)
