@@ -21,7 +21,6 @@ namespace UnityEngine
         }
         public void Set(float newX, float newY) { x = newX; y = newY; }
         public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 
         /// <summary>Critically damped spring towards target; the speed is limited to maxSpeed.</summary>
         public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
@@ -73,9 +72,6 @@ namespace UnityEngine
         public static Vector3 Max(Vector3 lhs, Vector3 rhs) => new Vector3(MathF.Max(lhs.x, rhs.x), MathF.Max(lhs.y, rhs.y), MathF.Max(lhs.z, rhs.z));
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 
         /// <summary>
         /// Critically damped spring towards target (the closed form for a spring of period
@@ -231,12 +227,6 @@ namespace UnityEngine
         public static Color red { get => new Color(1, 0, 0, 1); }
         public static Color gray { get => new Color(0.5f, 0.5f, 0.5f, 1); }
         public static Color clear { get => new Color(0, 0, 0, 0); }
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
-        public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
         public static bool operator ==(Color lhs, Color rhs) => lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b && lhs.a == rhs.a;
         public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
@@ -268,8 +258,6 @@ namespace UnityEngine
         public float yMin { get => m_Y; }
         public float yMax { get => m_Y + m_Height; }
         public Vector2 position { get => new Vector2(m_X, m_Y); }
-        public Vector2 min { get => new Vector2(xMin, yMin); }
-        public Vector2 max { get => new Vector2(xMax, yMax); }
         public Vector2 size { get => new Vector2(m_Width, m_Height); }
         public Vector2 center { get => new Vector2(m_X + m_Width / 2f, m_Y + m_Height / 2f); }
         /// <summary>Inside or on the lower edges; the upper edges are outside (as in Unity).</summary>
@@ -283,10 +271,9 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
         public Vector3 center { get => m_Center; set => m_Center = value; }
         public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-        public Vector3 extents { get => m_Extents; }
         public Vector3 min { get => m_Center - m_Extents; }
         public Vector3 max { get => m_Center + m_Extents; }
-        public void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
+        void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
         public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         public override string ToString() => $"Center: {m_Center}, Extents: {m_Extents}";
     }
@@ -324,8 +311,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public static Matrix4x4 identity { get => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
 
         /// <summary>Translation * rotation * scale.</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -391,12 +376,6 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Full projective transform (divides by w).</summary>
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            return MultiplyPoint3x4(p) / w;
-        }
         /// <summary>Affine transform: rotation, scale and translation, no projection.</summary>
         public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
             m00 * p.x + m01 * p.y + m02 * p.z + m03,
@@ -449,8 +428,6 @@ namespace UnityEngine
         public int right { get => m_Right; set => m_Right = value; }
         public int top { get => m_Top; set => m_Top = value; }
         public int bottom { get => m_Bottom; set => m_Bottom = value; }
-        public int horizontal { get => m_Left + m_Right; }
-        public int vertical { get => m_Top + m_Bottom; }
     }
 
     public static class Mathf
@@ -458,28 +435,16 @@ namespace UnityEngine
         public const float PI = 3.1415927f;
         public const float Deg2Rad = 0.017453292f;
         public const float Rad2Deg = 57.295776f;
-        public const float Epsilon = 1.401298E-45f;
         public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Cos(float f) => MathF.Cos(f);
         public static float Sin(float f) => MathF.Sin(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Sqrt(float f) => MathF.Sqrt(f);
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
-        public static float Round(float f) => MathF.Round(f);
-        public static int RoundToInt(float f) => (int)MathF.Round(f);
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
-        public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
-        public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-        public static bool Approximately(float a, float b) => MathF.Abs(b - a) < MathF.Max(1E-06f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
         public static bool IsPowerOfTwo(int value) => value > 0 && (value & (value - 1)) == 0;
         /// <summary>The smallest power of two not below value (0 for 0 and below).</summary>
         public static int NextPowerOfTwo(int value)

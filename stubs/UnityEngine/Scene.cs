@@ -188,8 +188,8 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (lo - o[i]) / d[i], t2 = (hi - o[i]) / d[i];
-                tMin = Mathf.Max(tMin, Mathf.Min(t1, t2));
-                tMax = Mathf.Min(tMax, Mathf.Max(t1, t2));
+                tMin = MathF.Max(tMin, MathF.Min(t1, t2));
+                tMax = MathF.Min(tMax, MathF.Max(t1, t2));
                 if (tMin > tMax)
                     return false;
             }
