@@ -52,11 +52,7 @@ namespace UnityEngine.UI
             get
             {
                 if (m_CanvasRender == null)
-                {
                     m_CanvasRender = GetComponent<CanvasRenderer>();
-                    if (m_CanvasRender == null)
-                        m_CanvasRender = gameObject.AddComponent<CanvasRenderer>();
-                }
                 return m_CanvasRender;
             }
         }
