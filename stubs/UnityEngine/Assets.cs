@@ -84,7 +84,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        internal Texture2D(int width, int height)
+        public Texture2D(int width, int height)
         {
             m_Width = width;
             m_Height = height;

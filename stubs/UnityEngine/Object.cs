@@ -626,6 +626,7 @@ namespace UnityEngine
     }
 
     /// <summary>AddComponent adds the listed (concrete) types first when they are missing.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : System.Attribute
     {
         internal readonly Type[] m_Types;
