@@ -66,6 +66,10 @@ public class App : MonoBehaviour
 
 		Log.LogGameState("App: channel report");
 		LianYunReport.Init();
+
+		Log.LogGameState("App: sdk bridge");
+		ISdk sdk = gameObject.AddComponent<DefaultSdk>();
+		sdk.Init();
 	}
 
 	void Update()

@@ -1,15 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
+/// <summary>
+/// Launch steps the channel report sends, in launch order (the number is sent as phase_num).
+/// Done is not sent: it marks the report as finished for good.
+/// </summary>
 public enum LianYunPhase
 {
-    Done = 0,
+	Start = 1,
+	Loading = 2,
+	Done = 3,
 }
-

@@ -1,17 +1,24 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
+/// <summary>
+/// Starts the web request when made (a post of the form); the caller polls IsDone each frame.
+/// </summary>
 public class WWWLoader
 {
-    public WWWLoader(string url, object arg2, WWWForm form) { }
-    public bool IsDone { get => default; }
-    public bool HasError { get => default; }
-}
+	WWW _www;
 
+	public WWWLoader(string url, object arg2, WWWForm form)
+	{
+		_www = new WWW(url, form);
+	}
+
+	public bool IsDone
+	{
+		get { return _www.isDone; }
+	}
+
+	public bool HasError
+	{
+		get { return !string.IsNullOrEmpty(_www.error); }
+	}
+}

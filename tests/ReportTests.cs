@@ -1,0 +1,130 @@
+namespace Tests;
+
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Assert = Xunit.Assert;
+
+// J12: the channel report, posted through HTTP_PROXY to the stand-in stats server on this machine.
+public class ReportTests
+{
+	static readonly StatsServer Server = StartServer();
+
+	static StatsServer StartServer()
+	{
+		var server = new StatsServer(0);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
+		return server;
+	}
+
+	/// <summary>
+	/// BuilderConfig holds the build's settings: a huawei build is this build with ly_name changed, so
+	/// the test changes it and puts it back.
+	/// </summary>
+	static void OnHuawei(Action action)
+	{
+		string old = BuilderConfig.ly_name;
+		BuilderConfig.ly_name = "huawei";
+		try
+		{
+			action();
+		}
+		finally
+		{
+			BuilderConfig.ly_name = old;
+		}
+	}
+
+	static void Launch(string dataPath)
+	{
+		Host.Reset();
+		Host.persistentDataPath = dataPath;
+		new GameObject("App").AddComponent<App>();
+	}
+
+	/// <summary>Frames run at wall-clock pace while the post is on its way.</summary>
+	static void StepUntil(Func<bool> done, int frames = 300)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			Host.Step();
+			Thread.Sleep(5);
+		}
+	}
+
+	static bool Reported()
+	{
+		return PlayerPrefs.GetInt("LianYunReport_ok", 0) == 1;
+	}
+
+	[Fact]
+	public void PhasesArePostedInOrderUntilDone()
+	{
+		OnHuawei(() =>
+		{
+			Launch(Directory.CreateTempSubdirectory().FullName);
+			int before = Server.Posts.Length;
+			LianYunReport.ReportPhase(LianYunPhase.Start);
+			LianYunReport.ReportPhase(LianYunPhase.Loading);
+			LianYunReport.ReportPhase(LianYunPhase.Done);
+			StepUntil(Reported);
+
+			string form = "http://stats.game.example/channel_report.php guid=" + SystemInfo.deviceUniqueIdentifier
+				+ "&phase={0}&phase_num={1}&version=" + BuilderConfig.GetVersionAndLianYun();
+			Assert.Equal(new[] { string.Format(form, "start", 1), string.Format(form, "loading", 2) }, Server.Posts.Skip(before));
+			Assert.True(Reported());
+		});
+	}
+
+	[Fact]
+	public void AfterDoneALaterLaunchReportsNothing()
+	{
+		OnHuawei(() =>
+		{
+			string first = Directory.CreateTempSubdirectory().FullName;
+			Launch(first);
+			LianYunReport.ReportPhase(LianYunPhase.Done);
+			StepUntil(Reported);
+
+			// The next launch finds the files the first one saved.
+			string second = Directory.CreateTempSubdirectory().FullName;
+			foreach (var file in Directory.GetFiles(first))
+			{
+				File.Copy(file, Path.Combine(second, Path.GetFileName(file)));
+			}
+			Launch(second);
+			int before = Server.Posts.Length;
+			LianYunReport.ReportPhase(LianYunPhase.Start);
+			StepUntil(() => false, 40);
+			Assert.Equal(before, Server.Posts.Length);
+		});
+	}
+
+	[Fact]
+	public void AFailedPostEndsTheLoopWithoutTheFlag()
+	{
+		OnHuawei(() =>
+		{
+			Launch(Directory.CreateTempSubdirectory().FullName);
+			int before = Server.Posts.Length;
+			Server.Status = 500;
+			try
+			{
+				LianYunReport.ReportPhase(LianYunPhase.Start);
+				LianYunReport.ReportPhase(LianYunPhase.Loading);
+				LianYunReport.ReportPhase(LianYunPhase.Done);
+				StepUntil(() => Host.Logs.Any(l => l.Contains("send report failed!")));
+				StepUntil(() => false, 40);
+			}
+			finally
+			{
+				Server.Status = 200;
+			}
+			Assert.Single(Server.Posts.Skip(before));
+			Assert.False(Reported());
+		});
+	}
+}
