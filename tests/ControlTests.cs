@@ -131,6 +131,14 @@ public class ControlTests
 		var va = Rt("a", stack, 10, 10).gameObject;
 		var vb = Rt("b", stack, 10, 10).gameObject;
 		stack.gameObject.AddComponent<ViewStack>().toggleGroup = group;
+		var mark = Rt("mark", tb.transform, 10, 10).gameObject;
+		mark.SetActive(false);
+		mark.AddComponent<EmptyImage>();
+		var tcs = mark.AddComponent<ToggleChangeState>();
+		Set(tcs, "m_Toggle", tb);
+		Set(tcs, "m_TargetAlpha", 0.5f);
+		mark.SetActive(true);
+		var alpha = mark.GetComponent<CanvasRenderer>();
 
 		tb.OnPointerClick(new PointerEventData());
 		Assert.False(ta.isOn);
@@ -140,6 +148,7 @@ public class ControlTests
 		Assert.False(va.activeSelf);
 		Assert.True(vb.activeSelf);
 		Assert.Equal("b", group.GetSelectedItemId());
+		Assert.Equal(0.5f, alpha.GetAlpha(), 3);
 
 		tb.OnPointerClick(new PointerEventData()); // the one selected stays on
 		Assert.True(tb.isOn);
@@ -147,6 +156,8 @@ public class ControlTests
 		Assert.True(va.activeSelf);
 		Assert.False(vb.activeSelf);
 		Assert.Single(rec.got);
+		Host.Steps(10);
+		Assert.Equal(1f, alpha.GetAlpha(), 3);
 	}
 
 	[Fact]
@@ -211,6 +222,16 @@ public class ControlTests
 		Host.Steps(2);
 		Assert.True(btn.interactable);
 		Assert.False(sr.IsCanMove(MoveDirection.Up));
+		var moves = new List<Vector2>();
+		sr.onValueChanged.AddListener(moves.Add);
+		var e = new PointerEventData { position = new Vector2(0, 0) };
+		sr.OnBeginDrag(e);
+		e.position = new Vector2(5, 40);
+		sr.OnDrag(e);
+		sr.OnEndDrag(e);
+		Host.Step();
+		Assert.Equal(new Vector2(0, -60), sr.content.anchoredPosition); // only down the content's free axis
+		Assert.Single(moves);
 		sr.content.anchoredPosition = new Vector2(0, 500); // past the end: pulled back, then reported
 		Host.Step();
 		Assert.Equal(100f, sr.content.anchoredPosition.y);
