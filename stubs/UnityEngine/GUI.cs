@@ -2,8 +2,6 @@
 // and a Button returns true when the host's click (Host.ClickGUI, given in GUI coordinates like
 // the rects: origin top-left) lies in its rect. Leaves out drawing, layout, the event loop, and
 // every control and skin style but these.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public static class GUI
@@ -14,25 +12,21 @@ namespace UnityEngine
             public string kind;
             public Rect rect;
             public string text;
+            public GUIStyle style;
         }
 
-        static List<Record> s_pass = new List<Record>();
         static Vector2? s_click;
         static GUISkin s_skin;
 
-        /// <summary>What the last finished OnGUI pass drew.</summary>
-        internal static List<Record> drawn = new List<Record>();
-
-        /// <summary>Called by the frame loop around the OnGUI pass.</summary>
+        /// <summary>Called by the frame loop around the OnGUI pass; the pass draws into Host.Drawn.</summary>
         internal static void BeginFrame(Vector2? click)
         {
-            s_pass = new List<Record>();
+            Host.Drawn.Clear();
             s_click = click;
         }
 
         internal static void EndFrame()
         {
-            drawn = s_pass;
             s_click = null;
         }
 
@@ -50,13 +44,13 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            s_pass.Add(new Record { kind = "Label", rect = position, text = text });
+            Host.Drawn.Add(new Record { kind = "Label", rect = position, text = text, style = style });
         }
 
         /// <summary>The first button holding the click takes it.</summary>
         public static bool Button(Rect position, string text, GUIStyle style)
         {
-            s_pass.Add(new Record { kind = "Button", rect = position, text = text });
+            Host.Drawn.Add(new Record { kind = "Button", rect = position, text = text, style = style });
             if (s_click.HasValue && position.Contains(s_click.Value))
             {
                 s_click = null;
