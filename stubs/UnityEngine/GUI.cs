@@ -2,6 +2,8 @@
 // and a Button returns true when the host's click (Host.ClickGUI, given in GUI coordinates like
 // the rects: origin top-left) lies in its rect. Leaves out drawing, layout, the event loop, and
 // every control and skin style but these.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class GUI
@@ -18,10 +20,13 @@ namespace UnityEngine
         static Vector2? s_click;
         static GUISkin s_skin;
 
-        /// <summary>Called by the frame loop around the OnGUI pass; the pass draws into Host.Drawn.</summary>
+        /// <summary>What the last OnGUI pass drew (Host.Drawn).</summary>
+        internal static List<Record> drawn = new List<Record>();
+
+        /// <summary>Called by the frame loop around the OnGUI pass.</summary>
         internal static void BeginFrame(Vector2? click)
         {
-            Host.Drawn.Clear();
+            drawn.Clear();
             s_click = click;
         }
 
@@ -44,13 +49,13 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            Host.Drawn.Add(new Record { kind = "Label", rect = position, text = text, style = style });
+            drawn.Add(new Record { kind = "Label", rect = position, text = text, style = style });
         }
 
         /// <summary>The first button holding the click takes it.</summary>
         public static bool Button(Rect position, string text, GUIStyle style)
         {
-            Host.Drawn.Add(new Record { kind = "Button", rect = position, text = text, style = style });
+            drawn.Add(new Record { kind = "Button", rect = position, text = text, style = style });
             if (s_click.HasValue && position.Contains(s_click.Value))
             {
                 s_click = null;

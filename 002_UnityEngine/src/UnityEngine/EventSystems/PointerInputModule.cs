@@ -57,14 +57,10 @@ namespace UnityEngine.EventSystems
             _data.pressEventCamera = hit.module.eventCamera;
 
             var go = hit.gameObject;
-            _press = FindHandler<IPointerDownHandler>(go);
-            if (_press != null)
+            _press = FindPressHandler(go);
+            if (_press != null && Has<IPointerDownHandler>(_press.transform))
             {
                 _press.GetComponent<IPointerDownHandler>().OnPointerDown(_data);
-            }
-            else
-            {
-                _press = FindHandler<IPointerClickHandler>(go);
             }
             _drag = FindHandler<IDragHandler>(go);
 
@@ -159,13 +155,33 @@ namespace UnityEngine.EventSystems
         {
             for (var t = go.transform; t != null; t = t.parent)
             {
-                var h = t.GetComponent<T>() as Behaviour;
-                if (h != null && h.enabled)
+                if (Has<T>(t))
                 {
                     return t.gameObject;
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The press goes to the nearest object that handles a press or a click.
+        /// </summary>
+        static GameObject FindPressHandler(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                if (Has<IPointerDownHandler>(t) || Has<IPointerClickHandler>(t))
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        static bool Has<T>(Transform t) where T : class
+        {
+            var h = t.GetComponent<T>() as Behaviour;
+            return h != null && h.enabled;
         }
 
         /// <summary>
