@@ -68,6 +68,10 @@ public class App : MonoBehaviour
 		Log.LogGameState("App: channel report");
 		LianYunReport.Init();
 
+		Log.LogGameState("App: sdk bridge");
+		ISdk sdk = gameObject.AddComponent<DefaultSdk>();
+		sdk.Init();
+
 		// The loading screen's Live2D room takes its scene from this object, which the scene
 		// would hold.
 		Log.LogGameState("App: loading things");
