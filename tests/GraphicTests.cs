@@ -10,7 +10,7 @@ using Assert = Xunit.Assert;
 // J25 mesh effects, J26 material modifiers and pet cards, J29 the edit-mode canvas.
 public class GraphicTests
 {
-	/// <summary>Three quads side by side, 10 wide each, as a line of glyphs would be.</summary>
+	// three quads side by side, 10 wide each, as a line of glyphs would be
 	class Strip : Graphic
 	{
 		protected override void OnFillVBO(VertexBuff vbo)
@@ -54,18 +54,12 @@ public class GraphicTests
 		Assert.Equal(new[] { 25f, 25f, 50f, 50f }, quad.Select(p => p.position.x));
 		Assert.Equal(new[] { 0.25f, 0.25f, 0.5f, 0.5f }, quad.Select(p => p.uv0.x));
 		Assert.Equal(new Color32[] { Color.red, Color.red, Color.gray, Color.gray }, quad.Select(p => p.color));
-		var shadow = glow.effectColor;
 		var d = glow.effectDistance;
-		var offsets = new[] { (d.x, d.y), (d.x, -d.y), (-d.x, d.y), (-d.x, -d.y) };
-		for (int pass = 0; pass < 4; ++pass)
+		var offsets = new Vector3[] { new Vector2(d.x, d.y), new Vector2(d.x, -d.y), new Vector2(-d.x, d.y), new Vector2(-d.x, -d.y) };
+		for (int i = 0; i < 16; ++i)
 		{
-			for (int i = 0; i < 4; ++i)
-			{
-				var s = v[pass * 4 + i];
-				Assert.Equal(quad[i].position.x + offsets[pass].Item1, s.position.x);
-				Assert.Equal(quad[i].position.y + offsets[pass].Item2, s.position.y);
-				Assert.Equal((Color32)shadow, s.color);
-			}
+			Assert.Equal(quad[i % 4].position + offsets[i / 4], v[i].position);
+			Assert.Equal((Color32)glow.effectColor, v[i].color);
 		}
 	}
 

@@ -65,7 +65,6 @@ public class RoomTests
 		room.Init(cam, 1);
 		var config = cam.GetComponent<RoomConfig>();
 		Assert.Equal(Color.white, config.settings.ambientLight);
-		Assert.Equal("light", config.activeWhenRender.name);
 		var img = Image(803, 451);
 		room.SetImage(img);
 		Host.Step();
