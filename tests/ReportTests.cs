@@ -46,9 +46,10 @@ public class ReportTests
 	}
 
 	/// <summary>Frames run at wall-clock pace while the post is on its way.</summary>
-	static void StepUntil(Func<bool> done, int frames = 300)
+	static void StepUntil(Func<bool> done, double seconds = 10)
 	{
-		for (int i = 0; i < frames && !done(); i++)
+		var end = DateTime.UtcNow.AddSeconds(seconds);
+		while (!done() && DateTime.UtcNow < end)
 		{
 			Host.Step();
 			Thread.Sleep(5);
@@ -98,7 +99,7 @@ public class ReportTests
 			Launch(second);
 			int before = Server.Posts.Length;
 			LianYunReport.ReportPhase(LianYunPhase.Start);
-			StepUntil(() => false, 40);
+			StepUntil(() => false, 0.3);
 			Assert.Equal(before, Server.Posts.Length);
 		});
 	}
@@ -117,7 +118,7 @@ public class ReportTests
 				LianYunReport.ReportPhase(LianYunPhase.Loading);
 				LianYunReport.ReportPhase(LianYunPhase.Done);
 				StepUntil(() => Host.Logs.Any(l => l.Contains("send report failed!")));
-				StepUntil(() => false, 40);
+				StepUntil(() => false, 0.3);
 			}
 			finally
 			{
