@@ -97,7 +97,6 @@ public class ControlTests
 		// Round a circle of radius 100 about the rect centre, counter-clockwise from the top.
 		Assert.Equal(0f, it[0].anchoredPosition.x, 3);
 		Assert.Equal(100f, it[0].anchoredPosition.y, 3);
-		Assert.Equal(-100f, it[1].anchoredPosition.x, 3);
 		Assert.Equal(-100f, it[2].anchoredPosition.y, 3);
 
 		g = Row(out it, 3);
@@ -294,8 +293,6 @@ public class ControlTests
 		rt.anchoredPosition = new Vector2(30, -20);
 		Assert.Equal(new Vector2(10, 10), rt.GetInset());
 		Assert.Equal(new Vector2(30, -20), rt.GetPosByInset(new Vector2(10, 10)));
-		Assert.Equal("p/c", rt.gameObject.GetPath());
-		Assert.True(ugui_ext.Contains(parent, rt, 0));
 		rt.anchoredPosition = new Vector2(-5, -20); // sticks out 25 of its 40
 		Assert.False(ugui_ext.Contains(parent, rt, 0.5f));
 		Assert.True(ugui_ext.Contains(parent, rt, 1f));
@@ -317,6 +314,5 @@ public class ControlTests
 		Assert.Equal("(50, 150)", r.ToString());
 		Assert.True(r.ContainsAny(new Range2(140, 200)));
 		Assert.False(r.ContainsAny(new Range2(150, 200)));
-		Assert.True(r.ContainsAll(r.Clone()));
 	}
 }

@@ -1,18 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// Receives the events that UI components below it broadcast (UIBehaviour.FireBroadcastEvent).
+    /// </summary>
     public interface IUIEventListener
     {
         void HandleEvent(UIBehaviour sender, string type, UIEventData eventData);
     }
-
 }
