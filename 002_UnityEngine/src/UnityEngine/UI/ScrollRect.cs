@@ -8,7 +8,8 @@ namespace UnityEngine.UI
     /// Moves its content inside the view by drag or by code. Content larger than the view is kept
     /// covering it, smaller content is kept inside it. onValueChanged (the normalized position)
     /// is raised in LateUpdate of each frame in which the content moved or changed size.
-    /// Coordinates given to or returned by the list calls run from the content's top-left corner.
+    /// Bounds are in the view's local space; GetViewRectInContent and CorrectScrollPos measure from
+    /// the content's top-left corner.
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
