@@ -77,7 +77,11 @@ namespace UnityEngine
                     found = asm.GetType(name);
                     if (found != null) return s_Types[name] = found;
                     if (pass == 0) continue;
-                    foreach (var r in asm.GetReferencedAssemblies()) found ??= Assembly.Load(r).GetType(name);
+                    foreach (var r in asm.GetReferencedAssemblies())
+                    {
+                        try { found ??= Assembly.Load(r).GetType(name); }
+                        catch (System.IO.IOException) { }
+                    }
                     if (found != null) return s_Types[name] = found;
                 }
             }
