@@ -1,5 +1,6 @@
 namespace Tests;
 
+using System;
 using System.Collections.Generic;
 using mygui2;
 using UnityEngine;
@@ -159,5 +160,46 @@ public class UIChainTests
 		child.SetActive(false);
 		UIChain.SetFonts(go, font);
 		Assert.Same(font, text.font);
+	}
+
+	[Fact]
+	public void RaycastTypesAndFadingPanelBlock()
+	{
+		Init();
+		var panel = new ScreenTests.TestPanel();
+		panel.Show();
+		var top = Show(4000);
+		var go = new GameObject("cover", typeof(RectTransform));
+		go.transform.SetParent(top.info.rt, false);
+		var rt = (RectTransform)go.transform;
+		rt.anchorMin = Vector2.zero;
+		rt.anchorMax = Vector2.one;
+		rt.sizeDelta = Vector2.zero;
+		var cover = go.AddComponent<EmptyImage>();
+		Host.Step();
+		// Whether a press on the lower panel's button gets through the cover above it.
+		Func<bool> through = () =>
+		{
+			int before = panel.calls.Count;
+			ScreenTests.Click(new Vector2(490, 240));
+			return panel.calls.Count > before;
+		};
+		Assert.False(through());
+		cover.raycastType = RaycastType.Never;
+		Assert.True(through());
+		cover.color = Color.clear;
+		cover.raycastType = RaycastType.Default;
+		Assert.True(through());
+		cover.raycastType = RaycastType.Always;
+		Assert.False(through());
+		// A fading panel blocks the press and delivers nothing.
+		top.selfAlpha = 0.5f;
+		UIChain.UpdateAlpha();
+		int pressed = 0;
+		Action<GameObject> count = g => pressed++;
+		UnityEngine.EventSystems.PointerInputModule.OnPointerDownEvent += count;
+		Assert.False(through());
+		UnityEngine.EventSystems.PointerInputModule.OnPointerDownEvent -= count;
+		Assert.Equal(0, pressed);
 	}
 }

@@ -35,7 +35,7 @@ namespace UnityEngine.EventSystems
             }
             if (Input.GetMouseButtonUp(0) && _data != null)
             {
-                Release(pos);
+                Release();
             }
         }
 
@@ -110,7 +110,7 @@ namespace UnityEngine.EventSystems
         /// <summary>
         /// The click goes to the pressed object only if the release is over it too.
         /// </summary>
-        void Release(Vector2 pos)
+        void Release()
         {
             SendUp();
             if (_press != null && _data.eligibleForClick)
