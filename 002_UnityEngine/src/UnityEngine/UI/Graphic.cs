@@ -24,7 +24,6 @@ namespace UnityEngine.UI
         private CanvasRenderer m_CanvasRender;
         private bool m_VertsDirty = true;
         private bool m_MaterialDirty = true;
-        private bool m_Registered;
         private int m_FadeId;
         private readonly VertexBuff m_Vbo = new VertexBuff();
 
@@ -103,11 +102,7 @@ namespace UnityEngine.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            if (!m_Registered)
-            {
-                Canvas.willRenderCanvases += Rebuild;
-                m_Registered = true;
-            }
+            Canvas.willRenderCanvases += Rebuild;
             SetVerticesDirty();
             SetMaterialDirty();
         }
@@ -115,7 +110,6 @@ namespace UnityEngine.UI
         protected override void OnDisable()
         {
             Canvas.willRenderCanvases -= Rebuild;
-            m_Registered = false;
             base.OnDisable();
         }
 
