@@ -1,5 +1,8 @@
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// A drag in screen pixels: the dragged rect's size, where it started, where it is, the last move.
+    /// </summary>
     public class DragEventData
     {
         public Vector2 size;
@@ -7,5 +10,4 @@ namespace UnityEngine.EventSystems
         public Vector2 cur_pos;
         public Vector2 delta;
     }
-
 }

@@ -1,19 +1,11 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// What a UIEventListener passes on: the events it gets or sends, and a tick each frame.
+    /// </summary>
     public interface IUIEventHandler
     {
         void HandleEvent(UIBehaviour sender, string type, UIEventData eventData);
         void HandleUpdate();
     }
-
 }

@@ -1,5 +1,8 @@
 namespace UnityEngine.EventSystems
 {
+    /// <summary>
+    /// What a broadcast event carries; each sender fills the fields it has.
+    /// </summary>
     public class UIEventData
     {
         public PointerEventData pointerEventData;
@@ -7,5 +10,4 @@ namespace UnityEngine.EventSystems
         public string str1;
         public GameObject go1;
     }
-
 }
