@@ -1,17 +1,10 @@
-// SKELETON: declarations only, to be filled in.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace BuildDefine
 {
+    /// <summary>
+    /// Kind of hit reaction a skill frame plays; the saved value is the only use this part makes
+    /// of it, so no kinds are named here.
+    /// </summary>
     public enum WoundType
     {
     }
-
 }
