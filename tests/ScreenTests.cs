@@ -99,6 +99,14 @@ public class ScreenTests
 		var root = (RectTransform)p.info.rt.GetChild(0);
 		Assert.Equal(new Vector2(44, 0), root.offsetMin);
 		Assert.Equal(new Vector2(-44, 0), root.offsetMax);
+
+		// Shown again while shown: the old canvas ends first, and its late destroy is ignored.
+		p.calls.Clear();
+		p.Show();
+		Host.Step();
+		Assert.Equal(new[] { "term", "init", "show" }, p.calls);
+		Assert.True(p.Visible);
+		Assert.Single(UIChain.PanelList);
 	}
 
 	[Fact]

@@ -1,12 +1,13 @@
 namespace UnityEngine.EventSystems
 {
     /// <summary>
-    /// Turns the lifecycle events of a UIEventListener into OnInit (once per listener life),
-    /// OnShow, OnUpdate (each frame while visible) and OnTerm (when the listener is destroyed);
-    /// every other event goes to OnHandleEvent.
+    /// Turns the lifecycle events of its UIEventListener into OnInit (once per listener),
+    /// OnShow, OnUpdate (each frame while visible) and OnTerm (when the listener is destroyed or
+    /// replaced); every other event goes to OnHandleEvent.
     /// </summary>
     public class UIEventHandler : IUIEventHandler
     {
+        private UIBehaviour _listener;
         private bool _inited;
         private bool _visible;
 
@@ -15,6 +16,13 @@ namespace UnityEngine.EventSystems
             switch (type)
             {
                 case "OnEnable":
+                    // A new listener (shown again before the old one was destroyed) ends the old
+                    // one's life first; the old one's later events are ignored.
+                    if (sender != _listener)
+                    {
+                        Term();
+                        _listener = sender;
+                    }
                     if (!_inited)
                     {
                         _inited = true;
@@ -24,20 +32,31 @@ namespace UnityEngine.EventSystems
                     OnShow();
                     break;
                 case "OnDisable":
-                    _visible = false;
+                    if (sender == _listener)
+                    {
+                        _visible = false;
+                    }
                     break;
                 case "OnDestroy":
-                    _visible = false;
-                    // A later listener starts over with OnInit: its objects are new.
-                    if (_inited)
+                    if (sender == _listener)
                     {
-                        _inited = false;
-                        OnTerm();
+                        Term();
+                        _listener = null;
                     }
                     break;
                 default:
                     OnHandleEvent(sender, type, eventData);
                     break;
+            }
+        }
+
+        void Term()
+        {
+            _visible = false;
+            if (_inited)
+            {
+                _inited = false;
+                OnTerm();
             }
         }
 
