@@ -36,7 +36,7 @@ public class ScreenTests
 		public long GetTotal() { return total; }
 	}
 
-	public static void Click(Vector2 pos)
+	internal static void Click(Vector2 pos)
 	{
 		Host.PointerMove(pos);
 		Host.PointerDown(pos);
