@@ -9,7 +9,8 @@ using Assert = Xunit.Assert;
 // J02-J05: versions, the server config table, ini files, player prefs and Config.
 public class ConfigTests
 {
-	static string NewWorld()
+	/// <summary>A fresh engine world whose files go to a new folder; returns the folder.</summary>
+	internal static string NewWorld()
 	{
 		Host.Reset();
 		return Host.persistentDataPath = Directory.CreateTempSubdirectory().FullName;

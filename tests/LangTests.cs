@@ -10,11 +10,7 @@ using Assert = Xunit.Assert;
 // J06-J07: the local language table and the world config, through LocalDataLoader.
 public class LangTests
 {
-	static string NewWorld()
-	{
-		Host.Reset();
-		return Host.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-	}
+	static string NewWorld() => ConfigTests.NewWorld();
 
 	internal static byte[] Gz(string text)
 	{
