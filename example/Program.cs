@@ -1,7 +1,9 @@
+using System.Threading;
 using UnityEngine;
 
 // Does what the Unity player does at launch: makes the startup object with App on it, then runs
-// frames until the time is up or the game asks to quit.
+// frames at the player's pace (about 60 a second, so a web request can end in between) until the
+// time is up or the game asks to quit.
 static class Program
 {
 	static int Main()
@@ -11,6 +13,7 @@ static class Program
 		for (int i = 0; i < 300 && !Host.QuitRequested; i++)
 		{
 			Host.Step();
+			Thread.Sleep(16);
 		}
 		return 0;
 	}

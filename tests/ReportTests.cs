@@ -8,16 +8,16 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J12: the channel report, posted through HTTP_PROXY to the stand-in stats server on this machine.
+// The channel report: a launch on the huawei channel posts its phases through HTTP_PROXY to the stand-in stats server on this machine.
 public class ReportTests
 {
-	static readonly StatsServer Server = StartServer();
+	static readonly StatsServer Server;
 
-	static StatsServer StartServer()
+	/// <summary>.NET reads HTTP_PROXY at the first request: it is set before any test here launches the game.</summary>
+	static ReportTests()
 	{
-		var server = new StatsServer(0);
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
-		return server;
+		Server = new StatsServer(0);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + Server.Port);
 	}
 
 	/// <summary>
@@ -62,14 +62,13 @@ public class ReportTests
 	}
 
 	[Fact]
-	public void PhasesArePostedInOrderUntilDone()
+	public void LaunchPostsStartThenLoadingUntilDone()
 	{
 		OnHuawei(() =>
 		{
-			Launch(Directory.CreateTempSubdirectory().FullName);
 			int before = Server.Posts.Length;
-			LianYunReport.ReportPhase(LianYunPhase.Start);
-			LianYunReport.ReportPhase(LianYunPhase.Loading);
+			Launch(Directory.CreateTempSubdirectory().FullName);
+			StepUntil(() => Server.Posts.Length == before + 2);
 			LianYunReport.ReportPhase(LianYunPhase.Done);
 			StepUntil(Reported);
 
@@ -78,6 +77,12 @@ public class ReportTests
 			Assert.Equal(new[] { string.Format(form, "start", 1), string.Format(form, "loading", 2) }, Server.Posts.Skip(before));
 			Assert.True(Reported());
 		});
+
+		// On the default channel a launch posts nothing.
+		int posts = Server.Posts.Length;
+		Launch(Directory.CreateTempSubdirectory().FullName);
+		StepUntil(() => false, 0.3);
+		Assert.Equal(posts, Server.Posts.Length);
 	}
 
 	[Fact]
@@ -96,9 +101,8 @@ public class ReportTests
 			{
 				File.Copy(file, Path.Combine(second, Path.GetFileName(file)));
 			}
-			Launch(second);
 			int before = Server.Posts.Length;
-			LianYunReport.ReportPhase(LianYunPhase.Start);
+			Launch(second);
 			StepUntil(() => false, 0.3);
 			Assert.Equal(before, Server.Posts.Length);
 		});
@@ -109,13 +113,11 @@ public class ReportTests
 	{
 		OnHuawei(() =>
 		{
-			Launch(Directory.CreateTempSubdirectory().FullName);
 			int before = Server.Posts.Length;
 			Server.Status = 500;
 			try
 			{
-				LianYunReport.ReportPhase(LianYunPhase.Start);
-				LianYunReport.ReportPhase(LianYunPhase.Loading);
+				Launch(Directory.CreateTempSubdirectory().FullName);
 				LianYunReport.ReportPhase(LianYunPhase.Done);
 				StepUntil(() => Host.Logs.Any(l => l.Contains("send report failed!")));
 				StepUntil(() => false, 0.3);

@@ -67,6 +67,7 @@ public class App : MonoBehaviour
 
 		Log.LogGameState("App: channel report");
 		LianYunReport.Init();
+		LianYunReport.ReportPhase(LianYunPhase.Start);
 
 		Log.LogGameState("App: sdk bridge");
 		ISdk sdk = gameObject.AddComponent<DefaultSdk>();
@@ -79,6 +80,7 @@ public class App : MonoBehaviour
 		things.name = "LoadingThings";
 
 		Log.LogGameState("App: big loading");
+		LianYunReport.ReportPhase(LianYunPhase.Loading);
 		MM.big_loading.ShowBigLoading(LocalLang.GetLang("loading_start"));
 	}
 
