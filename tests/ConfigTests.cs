@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J02-J05: versions, the server config table, ini files, player prefs and Config.
+// Versions, the server config table, ini files, player prefs and Config.
 public class ConfigTests
 {
 	/// <summary>A fresh engine world whose files go to a new folder; returns the folder.</summary>

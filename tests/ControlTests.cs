@@ -10,7 +10,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using static ListTests;
 
-// J21-J24: damp layout groups, ViewStack, number inputs, toggles, input handlers, extensions.
+// Damp layout groups, ViewStack, number inputs, toggles, input handlers, extensions.
 public class ControlTests
 {
 	class Rec : IUIEventHandler

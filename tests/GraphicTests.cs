@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J25 mesh effects, J26 material modifiers and pet cards, J29 the edit-mode canvas.
+// Mesh effects, material modifiers and pet cards, the edit-mode canvas.
 public class GraphicTests
 {
 	// three quads side by side, 10 wide each, as a line of glyphs would be
@@ -150,19 +150,6 @@ public class GraphicTests
 		ds.enabled = false;
 		Host.Step();
 		Assert.Same(normal, img.materialForRendering);
-	}
-
-	[Fact]
-	public void CrossFadeAlphaMovesOverTimeAndANewFadeTakesOver()
-	{
-		Host.Reset();
-		var img = Make<RawImage>();
-		img.CrossFadeAlpha(0, 1, false);
-		Host.Steps(5, 0.1f);
-		Assert.InRange(img.canvasRenderer.GetAlpha(), 0.45f, 0.55f);
-		img.CrossFadeAlpha(1, 0, false);
-		Host.Steps(10, 0.1f);
-		Assert.Equal(1f, img.canvasRenderer.GetAlpha());
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J06-J07: the local language table and the world config, through LocalDataLoader.
+// The local language table and the world config, through LocalDataLoader.
 public class LangTests
 {
 	static string NewWorld() => ConfigTests.NewWorld();

@@ -2,13 +2,14 @@ namespace Tests;
 
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J19, J20: List, static and dynamic, in a 100x200 scroll view of 100x50 items with toggles.
+// List, static and dynamic, in a 100x200 scroll view of 100x50 items with toggles.
 public class ListTests
 {
 	internal static RectTransform Rt(string name, Transform parent, float w, float h)
@@ -25,23 +26,21 @@ public class ListTests
 		Host.Reset();
 		List.item_cache = new ListItemCache(); // as App does at launch
 		List.enable_fly_anim = false;
-		var view = Rt("view", null, 100, 200);
-		sr = view.gameObject.AddComponent<ScrollRect>();
-		var content = Rt("content", view, 0, 0);
-		content.anchorMin = new Vector2(0, 1);
-		content.anchorMax = Vector2.one;
-		content.pivot = new Vector2(0, 1);
-		var layout = content.gameObject.AddComponent<DampVerticalLayoutGroup>();
-		layout.elasticity = 0;
-		layout.useContentSize = UseContentSize.Height;
-		var group = content.gameObject.AddComponent<ToggleGroup>();
-		var item = Rt("item", content, 100, 50);
-		item.gameObject.AddComponent<UIState>();
-		item.gameObject.AddComponent<Toggle>().group = group;
-		var list = content.gameObject.AddComponent<List>();
-		list.isDynamic = dynamic;
-		sr.content = content;
-		return list;
+		// As a panel's prefab holds it: the view, its content with the layout group, one item template.
+		var prefab = AssetBundle.LoadFromMemory(Encoding.UTF8.GetBytes(@"{ ""name"": ""view"", ""components"": [
+			{ ""type"": ""UnityEngine.RectTransform"", ""sizeDelta"": [100, 200] },
+			{ ""type"": ""UnityEngine.UI.ScrollRect"", ""m_Content"": { ""ref"": ""content"" } } ],
+			""children"": [ { ""name"": ""content"", ""components"": [
+				{ ""type"": ""UnityEngine.RectTransform"", ""anchorMin"": [0, 1], ""anchorMax"": [1, 1], ""pivot"": [0, 1], ""sizeDelta"": [0, 0] },
+				{ ""type"": ""UnityEngine.UI.DampVerticalLayoutGroup"", ""m_Elasticity"": 0, ""m_UseContentSize"": ""Height"" },
+				{ ""type"": ""UnityEngine.UI.ToggleGroup"" },
+				{ ""type"": ""UnityEngine.UI.List"", ""m_IsDynamic"": " + (dynamic ? "true" : "false") + @" } ],
+				""children"": [ { ""name"": ""item"", ""components"": [
+					{ ""type"": ""UnityEngine.RectTransform"", ""sizeDelta"": [100, 50] },
+					{ ""type"": ""UnityEngine.UI.UIState"" },
+					{ ""type"": ""UnityEngine.UI.Toggle"", ""m_Group"": { ""ref"": ""content"" } } ] } ] } ] }")).mainAsset as GameObject;
+		sr = Object.Instantiate(prefab).GetComponent<ScrollRect>();
+		return sr.content.GetComponent<List>();
 	}
 
 	static void Click(GameObject go) => go.GetComponent<Toggle>().OnPointerClick(new PointerEventData());

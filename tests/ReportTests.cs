@@ -8,7 +8,8 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// The channel report: a launch on the huawei channel posts its phases through HTTP_PROXY to the stand-in stats server on this machine.
+// The channel report: a launch on the huawei channel posts its phases through HTTP_PROXY to the
+// stand-in stats server on this machine.
 public class ReportTests
 {
 	static readonly StatsServer Server;

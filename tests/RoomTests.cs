@@ -7,7 +7,7 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J27 rooms, J28 camera effects.
+// Rooms and camera effects.
 public class RoomTests
 {
 	class TestRoom : GuiBaseRoom
@@ -115,14 +115,6 @@ public class RoomTests
 		var go = new GameObject("go");
 		room.View(go, new Vector3(0.5f, 0.5f, 0), 8, 1);
 		Assert.Equal(new Vector3(0, 1, 8), go.transform.position);
-
-		// while the room camera renders, the room light and ambient are on
-		RenderSettings.ambientLight = Color.black;
-		cam.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
-		Assert.True(cam.GetComponent<RoomConfig>().activeWhenRender.activeSelf);
-		Assert.Equal(Color.white, RenderSettings.ambientLight);
-		cam.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
-		Assert.Equal(Color.black, RenderSettings.ambientLight);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ using Xunit;
 using Assert = Xunit.Assert;
 using Object = UnityEngine.Object;
 
-// J14-J18: the screens, driven by pointer presses, IMGUI clicks and frames.
+// The screens, driven by pointer presses, IMGUI clicks and frames.
 public class ScreenTests
 {
 	public class TestPanel : SimplePanel

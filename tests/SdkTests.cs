@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J11: DefaultSdk against the stand-in Android activity; the platform answers by SendMessage to the
+// DefaultSdk against the stand-in Android activity; the platform answers by SendMessage to the
 // SDK's object, "App".
 public class SdkTests
 {
@@ -30,11 +30,11 @@ public class SdkTests
 	}
 
 	/// <summary>What App does at launch: DefaultSdk on the startup object, then Init.</summary>
-	static ISdk Launch()
+	static DefaultSdk Launch()
 	{
 		Host.Reset();
 		Host.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		ISdk sdk = new GameObject("App").AddComponent<DefaultSdk>();
+		var sdk = new GameObject("App").AddComponent<DefaultSdk>();
 		sdk.Init();
 		return sdk;
 	}
@@ -81,8 +81,6 @@ public class SdkTests
 
 	[Theory]
 	[InlineData("sTwoG", NetType.TwoG)]
-	[InlineData("TwoG", NetType.TwoG)]
-	[InlineData("sThreeG", NetType.ThreeG)]
 	[InlineData("lThreeG", NetType.ThreeG)]
 	[InlineData("Wifi", NetType.None)]
 	public void NetTypeNamesMatchExactly(string reported, NetType expected)

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J01: the start, as the example runs it.
+// The start, as the example runs it.
 public class StartTests
 {
 	[Fact]

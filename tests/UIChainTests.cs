@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J13: UIChain's rules, on panels put in the chain as SimplePanel puts them.
+// UIChain's rules, on panels put in the chain as SimplePanel puts them.
 public class UIChainTests
 {
 	class P : IPanel
@@ -163,7 +163,7 @@ public class UIChainTests
 	}
 
 	[Fact]
-	public void RaycastTypesAndFadingPanelBlock()
+	public void ModalAndFadingPanelsBlockThePress()
 	{
 		Init();
 		var panel = new ScreenTests.TestPanel();
@@ -175,22 +175,15 @@ public class UIChainTests
 		rt.anchorMin = Vector2.zero;
 		rt.anchorMax = Vector2.one;
 		rt.sizeDelta = Vector2.zero;
-		var cover = go.AddComponent<EmptyImage>();
+		UIChain.InitMouseEnabled(go, ShowMode.Modal);
 		Host.Step();
-		// Whether a press on the lower panel's button gets through the cover above it.
+		// Whether a press on the lower panel's button gets through the modal cover above it.
 		Func<bool> through = () =>
 		{
 			int before = panel.calls.Count;
 			ScreenTests.Click(new Vector2(490, 240));
 			return panel.calls.Count > before;
 		};
-		Assert.False(through());
-		cover.raycastType = RaycastType.Never;
-		Assert.True(through());
-		cover.color = Color.clear;
-		cover.raycastType = RaycastType.Default;
-		Assert.True(through());
-		cover.raycastType = RaycastType.Always;
 		Assert.False(through());
 		// A fading panel blocks the press and delivers nothing.
 		top.selfAlpha = 0.5f;

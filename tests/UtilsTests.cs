@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using Assert = Xunit.Assert;
 
-// J08-J10: decompression, the host address, text styles.
+// Decompression, the host address, text styles.
 public class UtilsTests
 {
 	[Fact]

@@ -1,5 +1,5 @@
 /// <summary>
-/// The game's side of the platform SDK: ISdk.SetModelCallback hands it in, and the SDK passes each
+/// The game's side of the platform SDK: DefaultSdk.SetModelCallback hands it in, and the SDK passes each
 /// platform answer on to it.
 /// </summary>
 public interface ISdkCallBack

@@ -1,5 +1,5 @@
 /// <summary>
-/// Network the device is on, as the platform reports it (ISdk.GetNetType).
+/// Network the device is on, as the platform reports it (DefaultSdk.GetNetType).
 /// </summary>
 public enum NetType
 {

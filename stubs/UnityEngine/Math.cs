@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Vector2 zero { get => new Vector2(0, 0); }
         public static Vector2 one { get => new Vector2(1, 1); }
         public float sqrMagnitude { get => x * x + y * y; }
-        public float magnitude { get => MathF.Sqrt(sqrMagnitude); }
         public float this[int index]
         {
             get => index == 0 ? x : index == 1 ? y : throw new IndexOutOfRangeException("Invalid Vector2 index!");
@@ -32,10 +31,7 @@ namespace UnityEngine
         }
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         /// <summary>Equal within Unity's tolerance (squared distance under 1e-10).</summary>
         public static bool operator ==(Vector2 lhs, Vector2 rhs) => (lhs - rhs).sqrMagnitude < 9.99999944E-11f;
         public static bool operator !=(Vector2 lhs, Vector2 rhs) => !(lhs == rhs);
@@ -101,12 +97,8 @@ namespace UnityEngine
         }
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        public static bool operator ==(Vector3 lhs, Vector3 rhs) => (lhs - rhs).sqrMagnitude < 9.99999944E-11f;
-        public static bool operator !=(Vector3 lhs, Vector3 rhs) => !(lhs == rhs);
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
@@ -221,14 +213,11 @@ namespace UnityEngine
         public float b;
         public float a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public static Color white { get => new Color(1, 1, 1, 1); }
         public static Color black { get => new Color(0, 0, 0, 1); }
         public static Color red { get => new Color(1, 0, 0, 1); }
         public static Color gray { get => new Color(0.5f, 0.5f, 0.5f, 1); }
         public static Color clear { get => new Color(0, 0, 0, 0); }
-        public static bool operator ==(Color lhs, Color rhs) => lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b && lhs.a == rhs.a;
-        public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
@@ -401,12 +390,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point;
         internal float m_Distance;
         public Transform transform { get => m_Collider != null ? m_Collider.transform : null; }
-        public Collider collider { get => m_Collider; }
-        public Vector3 point { get => m_Point; }
-        public float distance { get => m_Distance; }
     }
 
     public struct UIVertex
@@ -443,7 +428,6 @@ namespace UnityEngine
         public static float Cos(float f) => MathF.Cos(f);
         public static float Sin(float f) => MathF.Sin(f);
         public static float Abs(float f) => MathF.Abs(f);
-        public static float Sqrt(float f) => MathF.Sqrt(f);
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static bool IsPowerOfTwo(int value) => value > 0 && (value & (value - 1)) == 0;
         /// <summary>The smallest power of two not below value (0 for 0 and below).</summary>
@@ -493,7 +477,6 @@ namespace UnityEngine
         public Keyframe[] keys = new Keyframe[0];
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public int length { get => keys.Length; }
 
         /// <summary>Cubic Hermite between the two keys around time, using their tangents; the end values outside.</summary>
         public float Evaluate(float time)

@@ -137,8 +137,6 @@ namespace UnityEngine
             set { if (m_Enabled != value) { m_Enabled = value; Refresh(); } }
         }
 
-        public bool isActiveAndEnabled { get => m_Enabled && m_GameObject.activeInHierarchy; }
-
         /// <summary>Sends what the state asks for: Awake on the first activation, then OnEnable or OnDisable.</summary>
         internal void Refresh()
         {

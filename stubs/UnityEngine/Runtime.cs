@@ -152,7 +152,6 @@ namespace UnityEngine
         public static void PointerDown(Vector2 position)
         {
             Input.s_Position = new Vector3(position.x, position.y, 0);
-            Input.s_NextHeld = true;
             Input.s_NextDown = true;
         }
 
@@ -161,7 +160,6 @@ namespace UnityEngine
         public static void PointerUp(Vector2 position)
         {
             Input.s_Position = new Vector3(position.x, position.y, 0);
-            Input.s_NextHeld = false;
             Input.s_NextUp = true;
         }
 
@@ -194,7 +192,7 @@ namespace UnityEngine
             s_Click = null;
             Time.s_Time = Time.s_DeltaTime = 0;
             Input.s_Position = default;
-            Input.s_NextHeld = Input.s_NextDown = Input.s_NextUp = false;
+            Input.s_NextDown = Input.s_NextUp = false;
             Input.BeginFrame();
             SetScreenSize(1280, 720);
             GUI.drawn.Clear();
@@ -209,18 +207,16 @@ namespace UnityEngine
     public static class Input
     {
         internal static Vector3 s_Position;
-        internal static bool s_NextHeld, s_NextDown, s_NextUp;
-        static bool s_Held, s_Down, s_Up;
+        internal static bool s_NextDown, s_NextUp;
+        static bool s_Down, s_Up;
 
         public static Vector3 mousePosition { get => s_Position; }
         public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
-        public static bool GetMouseButton(int button) => button == 0 && s_Held;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
 
         /// <summary>The presses and releases since the last frame become this frame's edges.</summary>
         internal static void BeginFrame()
         {
-            s_Held = s_NextHeld;
             s_Down = s_NextDown;
             s_Up = s_NextUp;
             s_NextDown = s_NextUp = false;

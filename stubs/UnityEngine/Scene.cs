@@ -27,7 +27,7 @@ namespace UnityEngine
                 if (box.Intersect(ray, out t) && t <= maxDistance && (!hit || t < hitInfo.m_Distance))
                 {
                     hit = true;
-                    hitInfo = new RaycastHit { m_Collider = box, m_Distance = t, m_Point = ray.GetPoint(t) };
+                    hitInfo = new RaycastHit { m_Collider = box, m_Distance = t };
                 }
             }
             return hit;

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     /// <summary>
     /// Places the active children in a row (IsHorz) or a column, in sibling order, from the
     /// top-left corner inside the padding with spacing between them, each at its own size.
-    /// useContentSize makes the group take the size of its content (Width 1, Height 2; adding 4
+    /// m_UseContentSize makes the group take the size of its content (Width 1, Height 2; adding 4
     /// keeps it at least as large as its parent).
     /// </summary>
     public abstract class HorizontalOrVerticalLayoutGroup : UIBehaviour
@@ -38,16 +38,6 @@ namespace UnityEngine.UI
             set
             {
                 m_Spacing = value;
-                SetDirty();
-            }
-        }
-
-        public UseContentSize useContentSize
-        {
-            get { return m_UseContentSize; }
-            set
-            {
-                m_UseContentSize = value;
                 SetDirty();
             }
         }

@@ -51,7 +51,7 @@ namespace UnityEngine.UI
             // Starts the fade from whatever alpha the renderer already has, so re-enabling does
             // not jump to a fixed value.
             _cur_alpha = canvasRenderer.GetAlpha();
-            // Raycasts use the full mask only while the animation flag is set; otherwise the card
+            // The card always catches raycasts while the animation flag is set; otherwise it
             // ignores pointer hits.
             raycastType = m_PlayAnim ? RaycastType.Always : RaycastType.Never;
             UpdateUI(false);
