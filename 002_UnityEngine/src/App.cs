@@ -47,11 +47,7 @@ public class App : MonoBehaviour
 		MyPlayerPrefs.Load(Path.Combine(GetAssetPath(), "player_prefs.txt"));
 
 		Log.LogGameState("App: config");
-		var config = gameObject.GetComponent<Config>();
-		if (config == null)
-		{
-			config = gameObject.AddComponent<Config>();
-		}
+		var config = gameObject.GetOrCreateComponent<Config>();
 		config.Init();
 		config.LoadConfig();
 

@@ -31,11 +31,7 @@ namespace UnityEngine.EventSystems
             get
             {
                 if (!_state)
-                {
-                    _state = GetComponent<UIState>();
-                    if (!_state)
-                        _state = gameObject.AddComponent<UIState>();
-                }
+                    _state = gameObject.GetOrCreateComponent<UIState>();
                 return _state;
             }
         }
