@@ -129,6 +129,10 @@ public class ConfigTests
 		Assert.True(MyPlayerPrefs.GetBoolean("b", false));
 		Assert.Equal("two\nlines", MyPlayerPrefs.GetString("s", null));
 		Assert.Equal(42, MyPlayerPrefs.GetInt("none", 42));
+		MyPlayerPrefs.Remove("l"); // a removal alone is saved
+		MyPlayerPrefs.Save();
+		MyPlayerPrefs.Load(path);
+		Assert.Equal(7, MyPlayerPrefs.GetLong("l", 7));
 		MyPlayerPrefs.SetString("n", "x");
 		Assert.Equal(-1, MyPlayerPrefs.GetInt("n", -1));
 

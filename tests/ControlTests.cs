@@ -86,6 +86,11 @@ public class ControlTests
 		Assert.False(it[2]);
 		Assert.InRange(it[0].anchoredPosition.x, 24f, 26f);
 		Assert.InRange(it[1].anchoredPosition.x, 84f, 86f);
+
+		g.elasticity = 0; // no exit motion: hidden at once
+		g.HideItem(it[1].gameObject, false);
+		Host.Step();
+		Assert.False(it[1].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -113,6 +118,15 @@ public class ControlTests
 		// The view covers the row, so the first item (centre 25 of 400) is near the curve's start.
 		Assert.InRange(it[0].localScale.x, 1.9f, 2f);
 		Assert.InRange(it[2].localScale.x, 1.5f, 1.9f);
+
+		// The curve shifts each target by 10 and keeps the spacing.
+		var curve = g.gameObject.AddComponent<CurveLayoutModifier>();
+		Set(curve, "m_ScrollRect", sr);
+		Set(curve, "m_PosAmount", 10f);
+		Set(curve, "m_PosCurve", new AnimationCurve(new Keyframe(0, 1, 0, 0), new Keyframe(1, 1, 0, 0)));
+		Host.Steps(60);
+		Assert.InRange(it[0].anchoredPosition.x, 34f, 36f);
+		Assert.InRange(it[1].anchoredPosition.x, 94f, 96f);
 	}
 
 	[Fact]
@@ -181,12 +195,20 @@ public class ControlTests
 		Assert.Equal("99", input.text);
 		add.onRepeat.Invoke();
 		Assert.Equal("100", input.text);
-		input.text = "abc"; // typed text is parsed and clamped back
+		input.text = "abc"; // typed text is parsed and clamped back when the edit ends
+		input.onEndEdit.Invoke(input.text);
 		Assert.Equal("0", input.text);
 		Assert.False(dec.interactable);
 		num.MaxValue = 40;
 		input.text = "55";
+		input.onEndEdit.Invoke(input.text);
 		Assert.Equal("40", input.text);
+		num.MinValue = 10;
+		input.text = "1"; // the first digit of 15 stays while typing
+		Assert.Equal("1", input.text);
+		input.text = "15";
+		input.onEndEdit.Invoke(input.text);
+		Assert.Equal("15", input.text);
 		var e = Assert.Throws<Exception>(() => num.MinValue = 50);
 		Assert.Equal("min-max error!", e.Message);
 	}
@@ -296,6 +318,14 @@ public class ControlTests
 		rt.anchoredPosition = new Vector2(-5, -20); // sticks out 25 of its 40
 		Assert.False(ugui_ext.Contains(parent, rt, 0.5f));
 		Assert.True(ugui_ext.Contains(parent, rt, 1f));
+
+		// A press seen by a perspective camera 10 in front of the plane lands where it points.
+		var cam = new GameObject("cam").AddComponent<Camera>();
+		cam.transform.position = new Vector3(0, 0, -10);
+		var press = new PointerEventData { position = cam.WorldToScreenPoint(new Vector3(2, 1, 0)), pressEventCamera = cam };
+		var local = press.GetLocalPosPress(parent);
+		Assert.Equal(2f, local.x, 3);
+		Assert.Equal(1f, local.y, 3);
 
 		var copy = rt.gameObject.GetOrCreateComponent<UIState>().gameObject.CreateCopy();
 		Assert.True(copy.GetComponent<UIState>().ignoreLayout);

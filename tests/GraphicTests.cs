@@ -172,6 +172,10 @@ public class GraphicTests
 		Host.Steps(20, 0.05f);
 		Assert.False(sw.enabled);
 		Assert.False(child.gameObject.activeSelf);
+
+		var idle = Make<RawImage>().gameObject.AddComponent<SwitchRawImage>(); // no switch yet: waits
+		Host.Step();
+		Assert.False(idle.enabled);
 	}
 
 	[Fact]

@@ -43,6 +43,15 @@ public class ListTests
 		return sr.content.GetComponent<List>();
 	}
 
+	// Equal by id, as entries refreshed with new contents are.
+	class Entry
+	{
+		public int id;
+		public string text;
+		public override bool Equals(object o) => o is Entry e && e.id == id;
+		public override int GetHashCode() => id;
+	}
+
 	static void Click(GameObject go) => go.GetComponent<Toggle>().OnPointerClick(new PointerEventData());
 
 	[Fact]
@@ -75,6 +84,8 @@ public class ListTests
 		Assert.InRange(sr.content.anchoredPosition.y, 51f, 149f); // on its way
 		Host.Steps(90);
 		Assert.Equal(50f, sr.content.anchoredPosition.y, 1);
+		Assert.True(list.IsDataVisible("c", 0));
+		Assert.False(list.IsDataVisible("h", 0));
 
 		list.RemoveAllItems();
 		Assert.Equal(0, list.ItemCount);
@@ -129,6 +140,18 @@ public class ListTests
 		Assert.NotNull(list.FindItemByData(60));
 		Assert.Equal(3000, list.layoutGroup.padding.top);
 		Assert.True(content.childCount <= 6);
+	}
+
+	[Fact]
+	public void DynamicListRepaintsWithTheRefreshedEntries()
+	{
+		var list = MakeList(true, out var sr);
+		var painted = new List<string>();
+		foreach (var text in new[] { "old", "new" })
+			list.UpdateItems(Enumerable.Range(0, 10).Select(i => new Entry { id = i, text = text }).ToList(), (go, e) => painted.Add(e.text));
+		painted.Clear();
+		list.RepaintItems();
+		Assert.Equal(new[] { "new", "new", "new", "new" }, painted);
 	}
 
 	[Fact]

@@ -179,7 +179,7 @@ public class RoomTests
 		BloomCS.AddBloom(cam, 1, 0.5f, 2);
 		BloomCS.AddBloom(cam, 2, 0.3f, 3);
 		var bloom = Assert.Single(cam.GetComponents<BloomAndLensFlares>());
-		Assert.Equal((2f, 0.3f, 3f), (bloom.lensflareIntensity, bloom.bloomThreshhold, bloom.sepBlurSpread));
+		Assert.Equal((2f, 0.3f, 3f), (bloom.bloomIntensity, bloom.bloomThreshhold, bloom.sepBlurSpread));
 		var blur = cam.gameObject.AddComponent<Blur>();
 		cam.gameObject.AddComponent<BlurCS>().Enable(false);
 		Assert.False(blur.enabled);

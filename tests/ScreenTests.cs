@@ -118,6 +118,7 @@ public class ScreenTests
 		Assert.Equal("sure?", TextOf(a, "desc"));
 		Assert.Equal(LocalLang.GetLang("btn_ok"), TextOf(a, "button_bar/btn1/Text"));
 		Assert.Equal(LocalLang.GetLang("btn_cancel"), TextOf(a, "button_bar/btn2/Text"));
+		Assert.False(Find(a, "button_bar/btn3").gameObject.activeSelf); // no third text
 		a.SetDesc("really?");
 		Assert.Equal("really?", TextOf(a, "desc"));
 		Host.Step();
@@ -162,6 +163,9 @@ public class ScreenTests
 		foreach (var e in new[] { "e1", "e1", "e2", "e1" })
 			bl.SetErrorTitle(e);
 		Assert.Equal(2, Host.Logs.FindAll(l => l.EndsWith("e1") && !l.Contains("SetErrorTitle")).Count);
+		Assert.Equal("e1", TextOf(p, "error"));
+		bl.ShowSceneTip("scene");
+		Assert.Equal("scene", TextOf(p, "title"));
 
 		bl.ShowHealthGame(true);
 		Assert.Equal(App.GetHealthGameTip(), TextOf(p, "tip2"));

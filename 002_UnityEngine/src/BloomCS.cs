@@ -15,7 +15,7 @@ public class BloomCS
 		var o = cam.gameObject.GetOrCreateComponent<BloomAndLensFlares>();
 		o.screenBlendMode = BloomScreenBlendMode.Screen;
 
-		o.lensflareIntensity = intensity;
+		o.bloomIntensity = intensity;
 		o.bloomThreshhold = threshhold;
 		o.sepBlurSpread = spread;
 	}

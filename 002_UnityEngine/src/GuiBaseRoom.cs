@@ -267,6 +267,9 @@ public abstract class GuiBaseRoom : CustomRoom
 
 	protected void SetViewPos(GameObject go, ViewPosInfo info)
 	{
+		// Position is set first, so LookAt faces the camera from the new position.
+		go.transform.position = _camera.ViewportToWorldPoint(info.view_pos) + info.offset;
+
 		if (info.rotate != null)
 		{
 			go.transform.localEulerAngles = info.rotate.Value;
@@ -276,10 +279,6 @@ public abstract class GuiBaseRoom : CustomRoom
 		{
 			go.transform.LookAt(_camera.transform);
 		}
-
-		// Position is set after rotation and LookAt, so the look direction is taken from the
-		// object's old position.
-		go.transform.position = _camera.ViewportToWorldPoint(info.view_pos) + info.offset;
 	}
 
 	protected virtual void OnLateUpdate(bool size_changed)

@@ -29,19 +29,18 @@ public static class MyPlayerPrefs
 	}
 	
 	/// <summary>
-	/// Writes only when something changed; write errors are dropped and the dirty flag is already
-	/// cleared, so the change is not retried.
+	/// Writes only when something changed; after a write error the store stays dirty, so the next
+	/// Save tries again.
 	/// </summary>
 	public static void Save()
 	{
 		if (_modify)
 		{
-			_modify = false;
-
             string text = TextParser.SaveIni(_dict);
 			try
 			{
 				System.IO.File.WriteAllText(_pathname, text);
+				_modify = false;
 			}
 			catch (System.Exception)
 			{
@@ -49,12 +48,10 @@ public static class MyPlayerPrefs
 		}
 	}
 
-	/// <summary>
-	/// Removing does not mark the store dirty, so a removal alone is not written by Save.
-	/// </summary>
 	public static void Remove(string key)
 	{
 		_dict.Remove(key);
+		_modify = true;
 	}
 
 	public static int GetInt(string key, int def_value)

@@ -144,7 +144,11 @@ namespace UnityEngine
             {
                 return Vector2.zero;
             }
-            var world_pos = press_cam.ScreenToWorldPoint(data.position);
+            // The screen point is taken at the depth of t, so a perspective camera maps it onto
+            // t's plane and not onto the camera position.
+            Vector3 screen_pos = data.position;
+            screen_pos.z = press_cam.WorldToScreenPoint(t.position).z;
+            var world_pos = press_cam.ScreenToWorldPoint(screen_pos);
             var local_pos3 = t.worldToLocalMatrix.MultiplyPoint3x4(world_pos);
             return local_pos3;
         }

@@ -32,9 +32,9 @@ namespace game_loader
 			Result = 0;
 
 			SetText("desc", txt_desc, false);
-			SetText("button_bar/btn1/Text", txt1);
-			SetText("button_bar/btn2/Text", txt2);
-			SetText("button_bar/btn3/Text", txt3);
+			SetText("button_bar/btn1/Text", txt1, true, 1);
+			SetText("button_bar/btn2/Text", txt2, true, 1);
+			SetText("button_bar/btn3/Text", txt3, true, 1);
 		}
 
 		protected override void OnClick(string id)

@@ -13,7 +13,7 @@ namespace loading {
 		GameObject _go_prog_box;
 		ClipSlider _cs_prog_bar;
 		float bar_width;
-		Text _txt_tip1, _txt_tip2;
+		Text _txt_tip1, _txt_tip2, _txt_error, _txt_title;
 		IProgress _prog_info;
 		ProgressFormater _prog_fmt;
 
@@ -92,6 +92,8 @@ namespace loading {
 
 			_txt_tip1 = this.FindChild<Text>("tip1");
 			_txt_tip2 = this.FindChild<Text>("tip2");
+			_txt_error = this.FindChild<Text>("error");
+			_txt_title = this.FindChild<Text>("title");
 
 			_live2d = FindChild("live2d").gameObject;
 			_live2d_raw = this.FindChild<RawImage>("live2d/live_raw");
@@ -196,6 +198,8 @@ namespace loading {
 
 			_txt_tip1.text = GetTip1();
 			_txt_tip2.text = _tip2;
+			_txt_error.text = _error;
+			_txt_title.text = _title;
 		}
 
 		void UpdateProg()

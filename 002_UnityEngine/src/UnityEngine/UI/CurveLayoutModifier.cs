@@ -18,14 +18,15 @@ public class CurveLayoutModifier : DampHorizontalOrVerticalLayoutModifier {
         if (m_PosAmount != 0) {
             float pos_off = Misc.EvaluateEx(m_PosCurve, rate, true);
             int axis = _is_horz ? 0 : 1;
-            // The curve result replaces the target on the layout axis instead of adding to it.
-            item.target_pos[axis] = pos_off * m_PosAmount;
+            // The curve result is added to the target on the layout axis.
+            item.target_pos[axis] += pos_off * m_PosAmount;
         }
 
         if (m_ScaleAmount > 0) {
             float scale_amount = Misc.EvaluateEx(m_ScaleCurve, rate, false);
-            // The curve value is added to 1, so 0.2 gives a scale of 1.2.
-            item.target_scale = Vector3.one * (1 + scale_amount);
+            // The curve value times the amount is added to 1, so 0.2 with amount 1 gives a scale
+            // of 1.2.
+            item.target_scale = Vector3.one * (1 + scale_amount * m_ScaleAmount);
         }
     }
 }

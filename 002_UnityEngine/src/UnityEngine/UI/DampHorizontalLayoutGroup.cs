@@ -352,6 +352,11 @@ public abstract class DampHorizontalOrVerticalLayoutGroup : HorizontalOrVertical
                     v.target_rotate = null;
                 }
             }
+            // Without animation the hidden items end at once.
+            foreach (LayoutItemDataEx v in m_DeadList) {
+                DeadItem(v.rect, v.need_destroy);
+            }
+            m_DeadList.Clear();
         }
         else {
             m_IsRuning = true;

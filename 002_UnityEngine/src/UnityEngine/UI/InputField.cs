@@ -3,7 +3,8 @@ using UnityEngine.Events;
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// Holds the entered text; onValueChange is raised when it changes. Keyboard entry is left out.
+    /// Holds the entered text; onValueChange is raised when it changes, onEndEdit by whoever ends
+    /// the edit. Keyboard entry is left out.
     /// </summary>
     public class InputField : Selectable
     {
@@ -11,6 +12,7 @@ namespace UnityEngine.UI
         private string m_Text = string.Empty;
 
         private UnityEvent<string> m_OnValueChange = new UnityEvent<string>();
+        private UnityEvent<string> m_OnEndEdit = new UnityEvent<string>();
 
         public string text
         {
@@ -26,5 +28,6 @@ namespace UnityEngine.UI
         }
 
         public UnityEvent<string> onValueChange { get { return m_OnValueChange; } }
+        public UnityEvent<string> onEndEdit { get { return m_OnEndEdit; } }
     }
 }

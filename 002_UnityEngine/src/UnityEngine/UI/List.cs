@@ -501,9 +501,8 @@ namespace UnityEngine.UI
 	public bool IsDataVisible(object data, float error_rate)
 	{
 		var item = FindItemByData(data);
-		// _scroll_rect is only set for dynamic lists, so this call needs the dynamic mode.
 		if (item != null)
-			return _scroll_rect.IsTargetVisible(item, error_rate);
+			return _sr.IsTargetVisible(item, error_rate);
 		else
 			return false;
 	}
@@ -1057,6 +1056,7 @@ namespace UnityEngine.UI
 	void _DynUpdateItem(DynItem item, object data)
 	{
 		item.data = data;
+		item.go.GetComponent<UIState>().data = data;
 		_DynUpdateItem(item.go, data);
 	}
 

@@ -95,8 +95,7 @@ namespace UnityEngine.UI
                         throw new Exception("min-max error!");
                     }
                     value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                    // Writing the text fires onValueChange, which runs OnValueChange and this
-                    // setter again.
+                    // Writing the text fires onValueChange, which refreshes the button states.
                     m_Input.text = value.ToString();
                     UpdateButtonState();
                 }
@@ -111,6 +110,7 @@ namespace UnityEngine.UI
                 // Listeners are added on enable and removed on disable, so re-enabling never
                 // registers them twice.
                 m_Input.onValueChange.AddListener(OnValueChange);
+                m_Input.onEndEdit.AddListener(OnEndEdit);
             }
             if (m_BtnAdd)
             {
@@ -131,6 +131,7 @@ namespace UnityEngine.UI
             if (m_Input)
             {
                 m_Input.onValueChange.RemoveListener(OnValueChange);
+                m_Input.onEndEdit.RemoveListener(OnEndEdit);
             }
             if (m_BtnAdd)
             {
@@ -173,6 +174,12 @@ namespace UnityEngine.UI
         }
 
         void OnValueChange(string value)
+        {
+            // While typing the text is left as it is, so 15 can be typed in a 10..100 range.
+            UpdateButtonState();
+        }
+
+        void OnEndEdit(string value)
         {
             // Writes the parsed, clamped value back to the text, so typing 150 in a 0..100 range
             // becomes 100.

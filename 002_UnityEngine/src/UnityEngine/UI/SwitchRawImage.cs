@@ -35,6 +35,9 @@ namespace UnityEngine.UI
 
         protected override void Start()
         {
+            // Update waits for the first switch, which makes the child and enables this again.
+            if (m_child == null)
+                enabled = false;
         }
 
         void Update()

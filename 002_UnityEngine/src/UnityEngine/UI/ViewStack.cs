@@ -36,7 +36,8 @@ namespace UnityEngine.UI
             }
             set
             {
-                // Moves the change listener from the old group to the new one.
+                // Moves the change listener from the old group to the new one; while disabled,
+                // OnEnable adds it.
                 if (m_ToggleGroup)
                 {
                     m_ToggleGroup.onChanged.RemoveListener(OnToggleGroupChange);
@@ -44,7 +45,7 @@ namespace UnityEngine.UI
 
                 m_ToggleGroup = value;
 
-                if (m_ToggleGroup)
+                if (m_ToggleGroup && IsActive())
                 {
                     m_ToggleGroup.onChanged.AddListener(OnToggleGroupChange);
                 }
