@@ -69,7 +69,7 @@ public class RoomTests
 		room.SetImage(img);
 		Host.Step();
 		var rt = (RenderTexture)img.texture;
-		Assert.Equal((800, 448), (rt.width, rt.height));
+		Assert.Equal((600, 336), (rt.width, rt.height));
 		Assert.Same(rt, cam.targetTexture);
 		Assert.True(cam.enabled && rt.IsCreated());
 		Host.Step();
@@ -84,7 +84,7 @@ public class RoomTests
 		img.rectTransform.sizeDelta = new Vector2(2000, 1000);
 		Host.Step();
 		var rt2 = (RenderTexture)img.texture;
-		Assert.Equal((1280, 720), (rt2.width, rt2.height));
+		Assert.Equal((960, 540), (rt2.width, rt2.height));
 		Assert.True(rt == null);
 
 		var pow2 = GuiBaseRoom.Create("t", 600, 256, true, 1, true);

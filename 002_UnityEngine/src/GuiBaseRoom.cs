@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Renders a camera into a RenderTexture shown on a RawImage, sized each frame to the image's
+/// Renders a camera into a RenderTexture shown on a RawImage, sized each frame from the image's
 /// on-screen size; a scene camera instead draws straight to the screen and skips all of this.
 /// </summary>
 public abstract class GuiBaseRoom : CustomRoom
@@ -337,11 +337,9 @@ public abstract class GuiBaseRoom : CustomRoom
 	{
 		if (_img != null && _img.IsActive())
 		{
-			int width, height;
-			CalclateRenderTextureSize(_img, out width, out height);
-			
+			// The camera's pixels are the texture's, which is scaled down from the image's size.
 			var rc1 = _img.rectTransform.rect;
-			var rc2 = new Rect(0, 0, width, height);
+			var rc2 = new Rect(0, 0, _camera.pixelWidth, _camera.pixelHeight);
 			
 			Vector2 pos1 = _camera.WorldToScreenPoint(pos);
 			// Inverse of HitTest's mapping: from texture pixels back to the image's local rect.
@@ -368,6 +366,9 @@ public abstract class GuiBaseRoom : CustomRoom
 	{
 		if (!SystemInfo.supportsRenderTextures)
 			return null;
+
+		width = (int)(width * scale);
+		height = (int)(height * scale);
 		
 		if (pow_of_two)
 		{	
