@@ -90,17 +90,17 @@ public class CameraEffect
             apertureCached = scatter.aperture;
         }
 
-        var bloom_opt_configge = camEffect.bloomOptimizedEffect;
-        if(bloom_opt_configge != null)
+        var bloom_opt_effect = camEffect.bloomOptimizedEffect;
+        if(bloom_opt_effect != null)
         {
             bloomOptimized = _camera.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BloomOptimized>();
-            bloomOptimized.threshold = bloom_opt_configge.threshold;
-            bloomOptimized.intensity = bloom_opt_configge.intensity;
-            bloomOptimized.blurSize = bloom_opt_configge.blurSize;
-            bloomOptimized.blurIterations = bloom_opt_configge.blurIterations;
-            bloomOptimized.blurType = bloom_opt_configge.blurType;
+            bloomOptimized.threshold = bloom_opt_effect.threshold;
+            bloomOptimized.intensity = bloom_opt_effect.intensity;
+            bloomOptimized.blurSize = bloom_opt_effect.blurSize;
+            bloomOptimized.blurIterations = bloom_opt_effect.blurIterations;
+            bloomOptimized.blurType = bloom_opt_effect.blurType;
             // Shader.Find returns null if the named shader is not available in the build.
-            bloomOptimized.fastBloomShader = Shader.Find(bloom_opt_configge.fastBloomShader);
+            bloomOptimized.fastBloomShader = Shader.Find(bloom_opt_effect.fastBloomShader);
         }
 
         var cc_effect = camEffect.colorCorrectCurveEffect;

@@ -35,7 +35,7 @@ public abstract class CustomRoom : MonoBehaviour
 		var room = go.AddComponent<T>();
 		_list.Add(room);
 
-		ArrayList();
+		RepackList();
 		return room;
 	}
 
@@ -54,7 +54,7 @@ public abstract class CustomRoom : MonoBehaviour
 	/// Drops destroyed rooms and repacks the rest into consecutive slots, so a room can move when
 	/// an earlier one is gone.
 	/// </summary>
-	static void ArrayList()
+	static void RepackList()
 	{
 		var new_list = new List<CustomRoom>();
 		foreach(var item in _list)

@@ -49,7 +49,7 @@ public class RoomTouchBehaviour : UIBehaviour, IDragHandler, IEndDragHandler, IB
 	#region IDragHandler implementation
 	public void OnDrag(PointerEventData eventData)
 	{
-		var pos = getDeltaValue(eventData);
+		var delta = getDeltaValue(eventData);
 
         if (eventData.eligibleForClick)
         {
@@ -63,7 +63,7 @@ public class RoomTouchBehaviour : UIBehaviour, IDragHandler, IEndDragHandler, IB
 
 		if (OnDragEvent != null)
 		{
-			OnDragEvent(pos);
+			OnDragEvent(delta);
 		}
 
 		if (OnDragEvent2 != null)

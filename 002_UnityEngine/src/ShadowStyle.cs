@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class ShadowStyle
 {
-	GUIStyle _style1;
-	GUIStyle _style2;
+	GUIStyle _text_style;
+	GUIStyle _shadow_style;
 	
 	public ShadowStyle(Color textColor, TextAnchor aligment, int fontSize, bool wordWrap, Color shadowColor, Vector2 offset)
 	{
-		_style1 = new GUIStyle();
-		_style1.normal.textColor = textColor;
-		_style1.alignment = aligment;
-		_style1.fontSize = fontSize;
-		_style1.wordWrap = wordWrap;
+		_text_style = new GUIStyle();
+		_text_style.normal.textColor = textColor;
+		_text_style.alignment = aligment;
+		_text_style.fontSize = fontSize;
+		_text_style.wordWrap = wordWrap;
 		
-		_style2 = new GUIStyle(_style1);
-		_style2.normal.textColor = shadowColor;
-		_style2.contentOffset = offset;
+		_shadow_style = new GUIStyle(_text_style);
+		_shadow_style.normal.textColor = shadowColor;
+		_shadow_style.contentOffset = offset;
 	}
 	
 	/// <summary>
@@ -23,7 +23,7 @@ public class ShadowStyle
 	/// </summary>
 	public void Draw(Rect rc, string str)
 	{
-		GUI.Label(rc, str, _style2);
-		GUI.Label(rc, str, _style1);
+		GUI.Label(rc, str, _shadow_style);
+		GUI.Label(rc, str, _text_style);
 	}
 }

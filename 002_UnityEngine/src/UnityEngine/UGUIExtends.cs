@@ -186,9 +186,9 @@ namespace UnityEngine
         {
             // Uses the rect's left and top edges, so the inset is independent of the pivot.
             var pos = rt.anchoredPosition;
-            var size = rt.rect;
-            float x = pos.x + size.xMin;
-            float y = pos.y + size.yMax;
+            var rc = rt.rect;
+            float x = pos.x + rc.xMin;
+            float y = pos.y + rc.yMax;
             return new Vector2(x, -y);
         }
         /// <summary>

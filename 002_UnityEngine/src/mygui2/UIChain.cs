@@ -263,19 +263,19 @@ namespace mygui2
 				var gr = info.group;
 
 				float self_alpha = Mathf.Clamp01(p.selfAlpha);
-				float aaa = hide_rate_sum * self_alpha;
+				float alpha = hide_rate_sum * self_alpha;
 
 				if(p.ignore_hide_ui)
 				{
-					aaa = self_alpha;
+					alpha = self_alpha;
 				}
-				if(aaa > 0.999f)
+				if(alpha > 0.999f)
 				{
-					aaa = 1f;
+					alpha = 1f;
 				}
 
-				gr.alpha = aaa;
-				info.canvas.enabled = aaa > 0;
+				gr.alpha = alpha;
+				info.canvas.enabled = alpha > 0;
 				// Raycasting stays on while fading in, so it still blocks clicks, but input is
 				// allowed only at full alpha.
 				info.ray.enabled = p.mouseEnabled && self_alpha > 0;
@@ -300,7 +300,7 @@ namespace mygui2
 						// visible, unless it opts in with HideScene_IgnoreUpPanels.
 						if((hide_flag & HideFlag.HideScene) != 0 && hide_alpha == 1f)
 						{
-							if(aaa == 1f)
+							if(alpha == 1f)
 							{
 								hide_scene = true;
 							}

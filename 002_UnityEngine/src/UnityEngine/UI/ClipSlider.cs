@@ -67,10 +67,10 @@ namespace UnityEngine.UI
             // right. The first vertex sits at the mesh's left and vertex count-2 at its right.
             UIVertex[] buff = verts.Buff;
 
-            Vector3 pos_top_left = buff [0].position;
-            Vector3 pos_bottom_right = buff [count-2].position;
-            float beginX = Mathf.Lerp (pos_top_left.x, pos_bottom_right.x, x1);
-            float endX = Mathf.Lerp (pos_top_left.x, pos_bottom_right.x, x2);
+            Vector3 pos_left = buff [0].position;
+            Vector3 pos_right = buff [count-2].position;
+            float beginX = Mathf.Lerp (pos_left.x, pos_right.x, x1);
+            float endX = Mathf.Lerp (pos_left.x, pos_right.x, x2);
             for (int vi = 0; vi < count; vi+=4) {
                 float x_min = buff [vi].position.x;
                 float x_max = buff [vi + 2].position.x;
@@ -89,10 +89,10 @@ namespace UnityEngine.UI
                 // UVs are read before any edge moves, so the right-edge rate still uses the
                 // original quad.
                 float old_width = x_max - x_min;
-                float uv_left = buff [vi].uv0.x;
-                float uv_top = buff [vi + 1].uv0.x;
-                float uv_right = buff [vi + 2].uv0.x;
-                float uv_bottom = buff [vi + 3].uv0.x;
+                float uv_bottom_left = buff [vi].uv0.x;
+                float uv_top_left = buff [vi + 1].uv0.x;
+                float uv_top_right = buff [vi + 2].uv0.x;
+                float uv_bottom_right = buff [vi + 3].uv0.x;
 
                 if (beginX > x_min) {
                     // For example, a quad spanning x 0..100 with beginX 25 gives rate 0.25, so the
@@ -100,20 +100,20 @@ namespace UnityEngine.UI
                     float rate = (beginX - x_min) / old_width;
 
                     buff [vi + 0].position.x = beginX;
-                    buff [vi + 0].uv0.x = Mathf.Lerp(uv_left,uv_right,rate);
+                    buff [vi + 0].uv0.x = Mathf.Lerp(uv_bottom_left,uv_top_right,rate);
 
                     buff [vi + 1].position.x =beginX;
-                    buff [vi + 1].uv0.x = Mathf.Lerp(uv_top,uv_bottom,rate);
+                    buff [vi + 1].uv0.x = Mathf.Lerp(uv_top_left,uv_bottom_right,rate);
                 }
 
                 if (endX < x_max) {
                     float rate = (endX - x_min) / old_width;
 
                     buff [vi + 2].position.x = endX;
-                    buff [vi + 2].uv0.x = Mathf.Lerp(uv_left,uv_right,rate);
+                    buff [vi + 2].uv0.x = Mathf.Lerp(uv_bottom_left,uv_top_right,rate);
 
                     buff [vi + 3].position.x =endX;
-                    buff [vi + 3].uv0.x = Mathf.Lerp(uv_top,uv_bottom,rate);
+                    buff [vi + 3].uv0.x = Mathf.Lerp(uv_top_left,uv_bottom_right,rate);
                 }
             }
         }

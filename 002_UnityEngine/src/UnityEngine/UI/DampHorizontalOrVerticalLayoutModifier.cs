@@ -71,9 +71,9 @@ public abstract class DampHorizontalOrVerticalLayoutModifier : UIBehaviour, ILay
             _b = _view_b.max.x;
             _range = _b - _a;
 
-            float h = _view_b.center.y;
-            _pos_a.Set(_a, h, 0);
-            _pos_b.Set(_b, h, 0);
+            float y = _view_b.center.y;
+            _pos_a.Set(_a, y, 0);
+            _pos_b.Set(_b, y, 0);
         }
         else {
             // 竖向则执行"坐标负值值变大(坐标值变小)"

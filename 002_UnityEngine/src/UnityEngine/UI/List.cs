@@ -543,9 +543,9 @@ namespace UnityEngine.UI
 		var list = go2.GetComponent<List>();
 		list.is_clone = true;
 
-		var comp_im = ugui_ext.GetOrCreateComponent<ListSlideAnim>(go2);
-		comp_im.StartFlyOut(true);
-		return comp_im.duration;
+		var slide_anim = ugui_ext.GetOrCreateComponent<ListSlideAnim>(go2);
+		slide_anim.StartFlyOut(true);
+		return slide_anim.duration;
 	}
 
 	/// <summary>
@@ -554,8 +554,8 @@ namespace UnityEngine.UI
 	void PlayFlyIn(float wait_time)
 	{
 		var go = gameObject;
-		var comp_im = ugui_ext.GetOrCreateComponent<ListSlideAnim>(go);
-		comp_im.StartFlyIn(wait_time);
+		var slide_anim = ugui_ext.GetOrCreateComponent<ListSlideAnim>(go);
+		slide_anim.StartFlyIn(wait_time);
 	}
 
 	void _DynInit()

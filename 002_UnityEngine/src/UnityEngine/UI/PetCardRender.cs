@@ -215,11 +215,11 @@ namespace UnityEngine.UI
             else
             {
                 var size = new Vector2(values[0], values[1]);
-                var pos = new Vector2(values[2], values[3]);
+                var pivot = new Vector2(values[2], values[3]);
                 // The start offset is applied only when animation is on; otherwise the content
                 // sits at the anchor.
                 var start = set_start_pos ? new Vector2(values[4], values[5]) : Vector2.zero;
-                SetCardInfo(card, size, pos, start);
+                SetCardInfo(card, size, pivot, start);
             }
         }
         public static void SetDefault(PetCardRender card)
