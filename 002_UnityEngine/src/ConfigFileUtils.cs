@@ -108,7 +108,6 @@ public static class ConfigFileUtils
 		out_path = path != null ? path : default_path;
 		out_ver = ver != null ? ver : default_ver;
 
-		var result = out_path != null && out_ver != null;
-		return result;
+		return out_path != null && out_ver != null;
 	}
 }

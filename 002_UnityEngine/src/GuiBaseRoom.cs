@@ -343,9 +343,7 @@ public abstract class GuiBaseRoom : CustomRoom
 			
 			Vector2 pos1 = _camera.WorldToScreenPoint(pos);
 			// Inverse of HitTest's mapping: from texture pixels back to the image's local rect.
-			Vector2 pos2 = ConvertPos(pos1, rc2, rc1);
-
-			return pos2;
+			return ConvertPos(pos1, rc2, rc1);
 		}
 
 		Log.LogError("WorldToImageLocalPos, invisible! _img:{0}, active:{1}", _img, _img != null ? _img.IsActive() : false);

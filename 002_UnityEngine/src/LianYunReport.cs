@@ -18,8 +18,7 @@ public static class LianYunReport
 	/// </summary>
 	public static void Init()
 	{
-		string name = BuilderConfig.ly_name;
-		if (name == "huawei")
+		if (BuilderConfig.ly_name == "huawei")
 		{
 			var report_ok = PlayerPrefs.GetInt(KEY_REPORT_OK, 0);
 			if (report_ok == 0)

@@ -77,9 +77,7 @@ public static class LocalDataLoader
                 byte[] bytes = File.ReadAllBytes(abpath);
 
                 // External copies are stored compressed (.gz) and decoded as UTF-8.
-                string str = ZipUtils.Decompress2(bytes, System.Text.Encoding.UTF8);
-
-                return str;
+                return ZipUtils.Decompress2(bytes, System.Text.Encoding.UTF8);
             }
         }
 

@@ -18,8 +18,7 @@ public static class MyPlayerPrefs
 
 		if (System.IO.File.Exists(pathname))
 		{
-			string str = System.IO.File.ReadAllText(pathname);
-            _dict = TextParser.ParseIni(str);
+            _dict = TextParser.ParseIni(System.IO.File.ReadAllText(pathname));
 		}
 		else
 		{
@@ -100,8 +99,7 @@ public static class MyPlayerPrefs
 
 	public static bool GetBoolean(string name, bool defaultValue)
 	{
-		int num = GetInt(name, defaultValue ? 1 : 0);
-		return num != 0;
+		return GetInt(name, defaultValue ? 1 : 0) != 0;
 	}
 	
 	public static void SetBoolean(string name, bool value)
@@ -183,7 +181,6 @@ public static class MyPlayerPrefs
 
 	static System.Reflection.FieldInfo[] GetFields(object obj)
 	{
-		System.Type t = obj.GetType();
-		return t.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+		return obj.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
 	}
 }

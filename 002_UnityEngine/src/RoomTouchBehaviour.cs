@@ -29,8 +29,7 @@ public class RoomTouchBehaviour : UIBehaviour, IDragHandler, IEndDragHandler, IB
 		float x = delta.x / size.x;
 		float y = delta.y / size.y;
 
-		Vector2 position = new Vector2(x, y);
-		return position;
+		return new Vector2(x, y);
 	}
 
 	#region IBeginDragHandler implementation

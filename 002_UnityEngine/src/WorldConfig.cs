@@ -87,8 +87,7 @@ public static class WorldConfig
                 string id = (string)kv.Key;
                 Hashtable data = (Hashtable)kv.Value;
 
-                LangInfo info = ParseLangInfo(id, data);
-                _langs.Add(info);
+                _langs.Add(ParseLangInfo(id, data));
             }
         }
         catch (Exception e) { MyExpception.HandleException(e); Log.LogError("cant parse langs"); return false; }
@@ -104,8 +103,7 @@ public static class WorldConfig
                 string id = (string)kv.Key;
                 Hashtable data = (Hashtable)kv.Value;
 
-                AreaInfo info = ParseAreaInfo(id, data);
-                _areas.Add(info);
+                _areas.Add(ParseAreaInfo(id, data));
             }
         }
         catch (Exception e) { MyExpception.HandleException(e); Log.LogError("cant parse areas"); return false; }
@@ -115,7 +113,7 @@ public static class WorldConfig
 
     private static AreaInfo ParseAreaInfo(string id, Hashtable ht)
     {
-        AreaInfo info = new AreaInfo() {
+        return new AreaInfo() {
             id = id,
             title = (string)ht["title"],
             country = (string)ht["country"],
@@ -130,18 +128,15 @@ public static class WorldConfig
             closed_url = (string)ht["closed_url"],
             reserve = (string)ht["reserve"],
         };
-
-        return info;
     }
 
     private static LangInfo ParseLangInfo(string id, Hashtable ht)
     {
-        LangInfo info = new LangInfo() {
+        return new LangInfo() {
             id = id,
             langs = StringUtils.ParseStringArr((string)ht["langs"], ','),
             reserve = (string)ht["reserve"],
         };
-        return info;
     }
 
     public static List<LangInfo> GetLangList()
@@ -239,8 +234,7 @@ public static class WorldConfig
 
     public static AreaInfo GetAreaInfo(string area_id)
     {
-        AreaInfo info = _areas.Find(x => x.id == area_id);
-        return info;
+        return _areas.Find(x => x.id == area_id);
     }
 
     public static void GetDomainGF(ref string domain)

@@ -61,7 +61,7 @@ public static class ZipUtils
     public static byte[] DecompressFast(byte[] data)
 	{
 		var pinArray = GCHandle.Alloc(data, GCHandleType.Pinned);
-        int outsize = decompressFast(pinArray.AddrOfPinnedObject(), data.Length);
+        decompressFast(pinArray.AddrOfPinnedObject(), data.Length);
         pinArray.Free ();
         return data;
 

@@ -26,8 +26,7 @@ namespace UnityEngine
                 pathnames.Add(t.name); 
             }
             pathnames.Reverse();
-            string fullnmae = String.Join("/", pathnames.ToArray());
-            return fullnmae;
+            return String.Join("/", pathnames.ToArray());
         }
 #endregion
 
@@ -476,8 +475,7 @@ namespace UnityEngine
         {
             // Packs r, g and b into the low 24 bits and ignores alpha; the shifted parts never
             // overlap, so + and | give the same result.
-            uint key = color.r | ((uint)color.g << 8) + ((uint)color.b << 16);
-            return key;
+            return color.r | ((uint)color.g << 8) + ((uint)color.b << 16);
         }
 #endregion
     }

@@ -114,8 +114,7 @@ namespace mygui2
 				Hide();
 			}
 			_is_show = true;
-			string name = this.GetType().Name;
-			_info = UIChain.CreatePanelInfo(name, this);
+			_info = UIChain.CreatePanelInfo(this.GetType().Name, this);
 
 			UIChain.ShowPanel(this.info);
 
@@ -250,8 +249,7 @@ namespace mygui2
 				}
 				for(int i=0;i<tr.childCount;i++)
 				{
-					var c=tr.GetChild(i);
-					queue.Enqueue(c);
+					queue.Enqueue(tr.GetChild(i));
 				}
 			}
 		}

@@ -498,8 +498,7 @@ namespace mygui2
 			var tp = FindTopOnlyActive();
 			if(tp != null)
 			{
-				bool handle = tp.OnPressBack();
-				if(handle)
+				if(tp.OnPressBack())
 				{
 					Log.LogInfo("UIChain.OnPressBack, panel:{0}", tp);
 					return true;

@@ -34,7 +34,7 @@ public class CircleLayoutModifier : DampHorizontalOrVerticalLayoutModifier {
             _angle2 += Mathf.PI * 2;
         }
 
-        var vc = (Vector2)_self_t.rect.center;
+        var vc = _self_t.rect.center;
         if (_is_horz) {
             // The radius is the cross-axis distance from this rect's centre to the circle centre.
             _radius = Mathf.Abs(vc.y - _center.y);

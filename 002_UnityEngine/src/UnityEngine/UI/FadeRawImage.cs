@@ -70,22 +70,22 @@ public class FadeRawImage : RawImage {
         byte c0alpha = (byte)(a01 * basecolor.a * 255);
         byte c2alpha = (byte)(a23 * basecolor.a * 255);
 
-        vertex.position = (Vector3)GetPos(rc, c0);
+        vertex.position = GetPos(rc, c0);
         vertex.uv0 = GetPos(uv, c0);
         vertex.color.a = c0alpha;
         vbo.Add(ref vertex);
 
-        vertex.position = (Vector3)GetPos(rc, c1);
+        vertex.position = GetPos(rc, c1);
         vertex.uv0 = GetPos(uv, c1);
         vertex.color.a = c0alpha;
         vbo.Add(ref vertex);
 
-        vertex.position = (Vector3)GetPos(rc, c2);
+        vertex.position = GetPos(rc, c2);
         vertex.uv0 = GetPos(uv, c2);
         vertex.color.a = c2alpha;
         vbo.Add(ref vertex);
 
-        vertex.position = (Vector3)GetPos(rc, c3);
+        vertex.position = GetPos(rc, c3);
         vertex.uv0 = GetPos(uv, c3);
         vertex.color.a = c2alpha;
         vbo.Add(ref vertex);

@@ -234,7 +234,7 @@ namespace UnityEngine.UI
 
 		// The typed handler is wrapped so later calls can pass object data; a data object of
 		// another type throws InvalidCastException.
-		_update_handler = (go, data) => UpdateUIHandler((GameObject)go, (T)data);
+		_update_handler = (go, data) => UpdateUIHandler(go, (T)data);
 
 		bool need_anim = false;
 		// The fly animation plays only when data_type differs from the last call, so refreshing
@@ -553,8 +553,7 @@ namespace UnityEngine.UI
 	/// </summary>
 	void PlayFlyIn(float wait_time)
 	{
-		var go = gameObject;
-		var slide_anim = ugui_ext.GetOrCreateComponent<ListSlideAnim>(go);
+		var slide_anim = ugui_ext.GetOrCreateComponent<ListSlideAnim>(gameObject);
 		slide_anim.StartFlyIn(wait_time);
 	}
 
@@ -1034,7 +1033,7 @@ namespace UnityEngine.UI
         ui_state.RebuildSelfLayout(true);
 
 		var size = item_rt.rect.size;
-		var item = new DynItem
+		return new DynItem
 		{
 			go = go,
 			rt = item_rt,
@@ -1042,7 +1041,6 @@ namespace UnityEngine.UI
 			data = data,
             size = is_horz ? size.x : size.y,
 		};
-		return item;
 	}
 
 	void _DynAddItemToList(bool set_first, DynItem item)
@@ -1096,8 +1094,7 @@ namespace UnityEngine.UI
 		float spacing = _layout_group.spacing;
         var size0 = GetItemDefaultSize();
         float size = is_horz ? size0.x : size0.y;
-        float sp = size + spacing;
-		return sp;
+		return size + spacing;
 	}
         
 	void _DynSaveSelection()
@@ -1200,8 +1197,7 @@ namespace UnityEngine.UI
 
         if (_move_to_rt != null)
         {
-            var bounds = _scroll_rect.GetBounds(_move_to_rt);
-            return bounds;
+            return _scroll_rect.GetBounds(_move_to_rt);
         }
 
         // 如果物体不可见, 那么计算出假的 bounds

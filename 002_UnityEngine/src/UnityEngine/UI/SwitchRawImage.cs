@@ -64,14 +64,14 @@ namespace UnityEngine.UI
             // The child is created once and reused. T must match the RawImage type on this object,
             // since GetComponent<T> looks it up.
             if (m_fatherimage == null)
-                m_fatherimage = (RawImage)GetComponent<T>();
+                m_fatherimage = GetComponent<T>();
             if (m_child == null)
             {
                 m_child = createChildNode<T>();
                 m_child.SetActive(false);
             }
             if (m_childImage == null)
-                m_childImage = (RawImage)m_child.GetComponent<T>();
+                m_childImage = m_child.GetComponent<T>();
         }
 
         private void playEffectBegin()
@@ -117,7 +117,7 @@ namespace UnityEngine.UI
             // the parent.
             child.transform.SetParent(fatherRectTransform, false);
 
-            RawImage rawImage =  (RawImage)child.AddComponent<T>();
+            child.AddComponent<T>();
             RectTransform rect = child.GetComponent<RectTransform>();
 
             // Anchors at 0..1 with zero offsets stretch the child to cover this image exactly.
