@@ -23,7 +23,7 @@ namespace game_loader
 			: base("panels/simple_alert")
 		{
 			// Shown modal at depth 8000 so it sits above normal panels.
-			_depth = 8000;
+			_depth = UIDefs.PD_SYS_ALERT_8000;
 			_show_mode = ShowMode.Modal;
 		}
 

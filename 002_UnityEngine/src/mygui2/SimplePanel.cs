@@ -25,7 +25,7 @@ namespace mygui2
 		protected SimplePanel(string res_id)
 		{
 			_res_id = res_id;
-			_depth = 3000;
+			_depth = UIDefs.PD_NORMAL_3000;
 			_tickness = 1;
 			_ignore_hide_ui = false;
 			_mouse_enabled = true;

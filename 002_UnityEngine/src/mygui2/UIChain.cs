@@ -108,13 +108,13 @@ namespace mygui2
 			_camera = go.AddComponent<Camera>();
 			_camera.cullingMask = -1;
 			_camera.clearFlags = CameraClearFlags.Depth;
-			_camera.depth = 100;
+			_camera.depth = UIDefs.CAMERA_DEPTH_100;
 			// Clip range 10..3000 limits the stack: total thickness times 100 must stay within
 			// 3000 to be drawn.
-			_camera.nearClipPlane = 10;
-			_camera.farClipPlane = 3000;
+			_camera.nearClipPlane = UIDefs.CAMERA_NEAR;
+			_camera.farClipPlane = UIDefs.CAMERA_FAR;
 			_camera.orthographic = true;
-			_camera.orthographicSize = 1f;
+			_camera.orthographicSize = UIDefs.CAMERA_SIZE;
 		}
 		static void CreatePanelRoot()
 		{
@@ -222,7 +222,7 @@ namespace mygui2
 				var canvs = info.canvas;
 				var rt = info.rt;
 
-				float tickness = p.thickness * 100;
+				float tickness = p.thickness * UIDefs.PANEL_DISTANCE;
 				tickness_sum += tickness;
 				canvs.planeDistance = tickness_sum;
 

@@ -36,7 +36,7 @@ namespace UnityEngine.EventSystems
         {
             get
             {
-                return 0x7fffffff;
+                return int.MaxValue;
             }
             set
             {
