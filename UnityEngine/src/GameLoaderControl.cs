@@ -1,5 +1,5 @@
 /// <summary>
-/// The game loader's control, held by MM; no code here calls on it yet.
+/// The game loader's control, held by MM; no code here calls on it.
 /// </summary>
 public class GameLoaderControl
 {
